@@ -73,14 +73,14 @@ namespace GraphicsEditor
             {                
                 FrameDimension frameDimension = new FrameDimension(_originalBitmap.FrameDimensionsList[0]);
                 byte[] wait = null;
-                try {
-                    wait = _originalBitmap.GetPropertyItem(0x5100).Value;                    
-                } catch (Exception ) {
-                    wait = null;
-                }
                 for (int i = 0; i < _originalBitmap.GetFrameCount(frameDimension); i++)
                 {                    
                     _originalBitmap.SelectActiveFrame(frameDimension, i);
+                    try {
+                        wait = _originalBitmap.GetPropertyItem(0x5100).Value;                    
+                    } catch (Exception ) {
+                        wait = null;
+                    }
                     Size size = new Size(width, height);                                    
                     Bitmap tempBitmap = new Bitmap(_originalBitmap);
                     tempBitmap.RotateFlip(_rotation);
@@ -113,7 +113,7 @@ namespace GraphicsEditor
                         int currentFrameWait = defaultFrameDelay;
                         int currentFrameWaitMs;
                         if (wait != null) {
-                            currentFrameWaitMs = BitConverter.ToInt32(wait, 4 * i);
+                            currentFrameWaitMs = BitConverter.ToInt32(wait, wait.Length > 4 * i ? 4 * i : 0);
                         }else{
                             currentFrameWaitMs = 20;
                         }

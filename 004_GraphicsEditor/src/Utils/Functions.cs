@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Utils
+{
+    public static class Functions
+    {
+        /// <summary>Control Name -> { English, Türkçe }.</summary>
+        public static Dictionary<string, string[]> langs = new Dictionary<string, string[]>();
+
+        public static void la(string name, string en, string tr)
+        {
+            langs[name] = new string[] { en, tr };
+        }
+
+        public static void LogMethod(string className)
+        {
+            Trace.WriteLine(className + "." + new StackFrame(1).GetMethod().Name);
+        }
+
+        public static void showUserAlert(string text)
+        {
+            Trace.WriteLine("Alert: " + text);
+            MessageBox.Show(text);
+        }
+
+        public static void showUserAlert(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            Trace.WriteLine("Alert: " + caption + ": " + text);
+            MessageBox.Show(text, caption, buttons, icon);
+        }
+
+        /// <summary>
+        /// Adds the levels (-255..255) to each channel, clamped; then inverts; then, with allInRed, puts the
+        /// brightest channel into red and clears green and blue. With 0 levels and no inverse a merged image
+        /// stays as it is.
+        /// </summary>
+        public static void ColorEdit(Bitmap b, int red, int green, int blue, bool inverse, bool allInRed, newcolorMode mode)
+        {
+            for (int y = 0; y < b.Height; y++)
+            {
+                for (int x = 0; x < b.Width; x++)
+                {
+                    Color c = b.GetPixel(x, y);
+                    int r = clamp(c.R + red), g = clamp(c.G + green), bl = clamp(c.B + blue);
+                    if (inverse)
+                    {
+                        r = 255 - r;
+                        g = 255 - g;
+                        bl = 255 - bl;
+                    }
+                    if (allInRed)
+                    {
+                        r = Math.Max(r, Math.Max(g, bl));
+                        g = 0;
+                        bl = 0;
+                    }
+                    b.SetPixel(x, y, Color.FromArgb(c.A, r, g, bl));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reduces the image to what the panel shows, as DataPreparer sends it: 8 bits a pixel (3-3-2),
+        /// 3 (one level a layer for each channel) or 1 (red alone, one level a layer).
+        /// </summary>
+        public static void setColorDepth(Bitmap b, int bits, ColorLayering mode, LayeringStyle style)
+        {
+            int levels = (int)mode;
+            for (int y = 0; y < b.Height; y++)
+            {
+                for (int x = 0; x < b.Width; x++)
+                {
+                    Color c = b.GetPixel(x, y);
+                    Color n;
+                    if (bits == 8)
+                        n = Color.FromArgb(c.A, topBits(c.R, 3), topBits(c.G, 3), topBits(c.B, 2));
+                    else if (bits == 3)
+                        n = Color.FromArgb(c.A, layerLevel(c.R, levels, style), layerLevel(c.G, levels, style), layerLevel(c.B, levels, style));
+                    else
+                        n = Color.FromArgb(c.A, layerLevel(c.R, levels, LayeringStyle.onoff), 0, 0);
+                    b.SetPixel(x, y, n);
+                }
+            }
+        }
+
+        /// <summary>pwm: the top (levels - 1) bits that the layers carry; onoff: the number of layer thresholds passed.</summary>
+        private static int layerLevel(int v, int levels, LayeringStyle style)
+        {
+            if (levels < 2)
+                return 0;
+            if (style == LayeringStyle.pwm)
+                return topBits(v, Math.Min(levels - 1, 8));
+            int passed = 0;
+            for (int layerNo = 1; layerNo < levels; layerNo++)
+            {
+                if (v > (int)((float)layerNo * (255.0f / levels)))
+                    passed++;
+            }
+            return passed * 255 / (levels - 1);
+        }
+
+        private static int topBits(int v, int count)
+        {
+            int mask = (0xFF << (8 - count)) & 0xFF;
+            return (v & mask) * 255 / mask;
+        }
+
+        private static int clamp(int v)
+        {
+            return v < 0 ? 0 : (v > 255 ? 255 : v);
+        }
+
+        /// <summary>
+        /// Writes the frames of order into one animation file at path, each with its wait (or defaultDelay)
+        /// kept as the file's frame delay value, which GraphicsEditor.import reads back (property 0x5100).
+        /// libgdiplus can write no multi-frame TIFF: the file is an animated GIF.
+        /// </summary>
+        public static bool SaveToTiff(Dictionary<string, Bitmap> bitmaps, List<string> order, Dictionary<string, int> waits, string path, int defaultDelay)
+        {
+            LogMethod("Functions");
+            try
+            {
+                Gif.Components.AnimatedGifEncoder enc = new Gif.Components.AnimatedGifEncoder();
+                enc.Start(path);
+                enc.SetRepeat(0);
+                enc.SetQuality(1);
+                foreach (string name in order)
+                {
+                    int wait;
+                    if (!waits.TryGetValue(name, out wait))
+                        wait = defaultDelay;
+                    enc.SetDelay(wait * 10);
+                    enc.AddFrame(bitmaps[name]);
+                }
+                return enc.Finish();
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex);
+                return false;
+            }
+        }
+    }
+}
