@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Text;
 using System.Windows.Forms;
 
 namespace Utils
@@ -31,6 +32,39 @@ namespace Utils
         {
             Trace.WriteLine("Alert: " + caption + ": " + text);
             MessageBox.Show(text, caption, buttons, icon);
+        }
+
+        /// <summary>Turkish letters and the one-byte codes the panel shows them by (those of code page 1254).</summary>
+        private const string specialChars = "çğıöşüÇĞİÖŞÜ";
+        private static readonly byte[] specialCodes = { 231, 240, 253, 246, 254, 252, 199, 208, 221, 214, 222, 220 };
+
+        public static string convertSpecialChars(string s)
+        {
+            StringBuilder converted = new StringBuilder(s);
+            for (int i = 0; i < converted.Length; i++)
+            {
+                int k = specialChars.IndexOf(converted[i]);
+                if (k > -1)
+                    converted[i] = (char)specialCodes[k];
+            }
+            return converted.ToString();
+        }
+
+        public static bool isSpecialChar(byte b)
+        {
+            return Array.IndexOf(specialCodes, b) > -1;
+        }
+
+        /// <summary>count bits of value, from bit first.</summary>
+        public static int GetBits3(int value, int first, int count)
+        {
+            return (value >> first) & ((1 << count) - 1);
+        }
+
+        /// <summary>Which colours of a pixel a PWM layer lights.</summary>
+        public class rnko
+        {
+            public bool r, g, b;
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.IO;
 
-namespace GraphicsEditor
+namespace Utils
 {
     /// <summary>The folder where the editor keeps the images and animations that a message refers to.</summary>
     public static class AnimPaths
