@@ -38,6 +38,42 @@ namespace MidApp.Tests
             return true;
         }
 
+        /// <summary>Runs action, closing each message box it opens; gives the alerts' texts.</summary>
+        public static List<string> DismissingAlerts(Action action)
+        {
+            AlertListener alerts = new AlertListener();
+            Trace.Listeners.Add(alerts);
+            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
+            closer.Tick += (sender, e) =>
+            {
+                foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                    if (f.GetType().Name == "MessageBoxForm")
+                        f.Close();
+            };
+            closer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                closer.Stop();
+                Trace.Listeners.Remove(alerts);
+            }
+            return alerts.texts;
+        }
+
+        class AlertListener : TraceListener
+        {
+            public List<string> texts = new List<string>();
+            public override void Write(string message) { }
+            public override void WriteLine(string message)
+            {
+                if (message.StartsWith("Alert: "))
+                    lock (texts) texts.Add(message.Substring(7));
+            }
+        }
+
         public static Bitmap Frame(int width, int height, Func<int, int, Color> pixel)
         {
             Bitmap b = new Bitmap(width, height);

@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.IO.Ports;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Utils
@@ -32,6 +35,80 @@ namespace Utils
         {
             Trace.WriteLine("Alert: " + caption + ": " + text);
             MessageBox.Show(text, caption, buttons, icon);
+        }
+
+        /// <summary>The settings file, in the working directory; a key it lacks takes its default from here.</summary>
+        public const string settingsFile = "ayarlar.dat";
+        private static readonly Dictionary<string, string> defaults = new Dictionary<string, string>
+        {
+            { "BaslangicByte", "254" }
+        };
+
+        public static string getWorkingDirectory()
+        {
+            return Environment.CurrentDirectory;
+        }
+
+        public static string getSetting(string key)
+        {
+            Dictionary<string, Ayar> settings = new Dictionary<string, Ayar>();
+            loadSettings(Path.Combine(getWorkingDirectory(), settingsFile), false, ref settings);
+            return settings.ContainsKey(key) ? settings[key].value : defaults[key];
+        }
+
+        public static int getint(string key)
+        {
+            return int.Parse(getSetting(key));
+        }
+
+        /// <summary>Reads "key TAB type TAB value" lines; a missing file loads nothing. No cipher is written.</summary>
+        public static void loadSettings(string path, bool encrypted, ref Dictionary<string, Ayar> settings)
+        {
+            path = path.Replace('\\', Path.DirectorySeparatorChar);
+            if (!File.Exists(path))
+                return;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] parts = line.Split(new char[] { '\t' }, 3);
+                if (parts.Length == 3)
+                    settings[parts[0]] = new Ayar(parts[2], parts[1]);
+            }
+        }
+
+        public static void saveSettings(string path, bool encrypted, ref Dictionary<string, Ayar> settings)
+        {
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, Ayar> kv in settings)
+                lines.Add(kv.Key + "\t" + kv.Value.type + "\t" + kv.Value.value);
+            File.WriteAllLines(path.Replace('\\', Path.DirectorySeparatorChar), lines);
+        }
+
+        /// <summary>
+        /// Mono never raises SerialPort.DataReceived: there, while the port is open, the handler is called from a
+        /// thread of its own whenever bytes wait to be read.
+        /// </summary>
+        public static void pollSerialOnMono(SerialPort port, SerialDataReceivedEventHandler handler)
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+                return;
+            Thread poller = new Thread(() =>
+            {
+                while (port.IsOpen)
+                {
+                    try
+                    {
+                        if (port.BytesToRead > 0)
+                            handler(port, null);
+                    }
+                    catch (Exception ex)
+                    {
+                        Trace.WriteLine(ex);
+                    }
+                    Thread.Sleep(10);
+                }
+            });
+            poller.IsBackground = true;
+            poller.Start();
         }
 
         /// <summary>Turkish letters and the one-byte codes the panel shows them by (those of code page 1254).</summary>

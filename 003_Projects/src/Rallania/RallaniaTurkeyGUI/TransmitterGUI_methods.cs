@@ -88,6 +88,20 @@ namespace TransmitterLib
             _logger.TestComSelectionComboBox.SelectedText = s;
         }
 
+        /// <summary>Fills the port list with (shown name, port name) pairs, keeping the chosen port.</summary>
+        public void detectPorts()
+        {
+            Functions.LogMethod("TransmitterGUI");
+            String selected = getSelectedCom();
+            ComSelectionComboBox.DisplayMember = "Key";
+            ComSelectionComboBox.Items.Clear();
+            foreach (String port in SerialPort.GetPortNames())
+            {
+                ComSelectionComboBox.Items.Add(new KeyValuePair<string, string>(System.IO.Path.GetFileName(port), port));
+            }
+            setPortExternally(selected);
+        }
+
         public void detectTestPorts()
         {
             Functions.LogMethod("TransmitterGUI");

@@ -3,6 +3,11 @@ using Utils;
 
 namespace TransmitterLib
 {
+    /// <summary>What every transmitter's window is (the serial one adds iComTransmitterListener's calls).</summary>
+    public interface iTransmitterListener
+    {
+    }
+
     public interface iComTransmitterListener : iTransmitterListener
     {
 

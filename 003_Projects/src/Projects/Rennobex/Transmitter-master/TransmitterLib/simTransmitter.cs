@@ -50,7 +50,6 @@ namespace TransmitterLib
             portTestReceive.ReadBufferSize = 1024;
             portTestReceive.WriteBufferSize = 1024;
             portTestReceive.ReadTimeout = 10;
-            portTestReceive.DiscardNull = false;
             portTestReceive.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(portTestReceive_DataReceived);
         }
 
@@ -89,6 +88,7 @@ namespace TransmitterLib
                 portTestReceive.BaudRate = _gui.getBaudRate();
 
                 portTestReceive.Open();
+                Functions.pollSerialOnMono(portTestReceive, portTestReceive_DataReceived);
             }
             catch
             {

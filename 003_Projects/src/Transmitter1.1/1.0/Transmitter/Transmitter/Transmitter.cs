@@ -41,7 +41,6 @@ namespace TransmitterLib
             port.WriteBufferSize = 1024;
             port.ReadTimeout = 500;
             port.WriteTimeout = 500;
-            port.DiscardNull = false;
             port.DataReceived += new SerialDataReceivedEventHandler(port_DataReceived); 
         }
          /** opens port **/
@@ -55,6 +54,7 @@ namespace TransmitterLib
                 port.PortName = _gui.getSelectedCom();
                 port.BaudRate = _gui.getBaudRate();
                 port.Open();
+                Functions.pollSerialOnMono(port, port_DataReceived);
             }
             catch
             {

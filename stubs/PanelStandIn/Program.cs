@@ -1,0 +1,101 @@
+// Stand-in panel (a device): plays an LED sign panel on a serial device path, for trying and testing the
+// program's sending without the hardware. It answers the startup protocol with 'T', each packet with 'D'
+// ('E' on a wrong checksum), ends a message at the 0xFF terminator and prints its data bytes:
+//   mono PanelStandIn.exe /dev/ttyS81      prints "DATA <panel no>: <byte> <byte> ..." for each message
+// Under Mono a pseudo-terminal opens only with stubs/serial/run.sh's preload, as for the program itself.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Ports;
+
+namespace PanelStandIn
+{
+    public static class Program
+    {
+        const int startupByte = 0xFE, packetStart = 0xFD, lastPacket = 0xFF, padding = 0xFC, packetSize = 64;
+
+        public static void Main(string[] args)
+        {
+            using (SerialPort device = new SerialPort(args[0], 9600, Parity.None, 8, StopBits.One))
+            {
+                device.Open();
+                device.DiscardInBuffer();
+                Console.WriteLine("READY " + args[0]);
+                serve(device.BaseStream);
+            }
+        }
+
+        static int next(Stream s)
+        {
+            int b = s.ReadByte();
+            if (b < 0)
+                throw new EndOfStreamException();
+            return b;
+        }
+
+        static void answer(Stream s, char c)
+        {
+            s.WriteByte((byte)c);
+            s.Flush();
+        }
+
+        /// <summary>Serves messages on the stream until it ends. A start byte outside a packet begins a new message.</summary>
+        static void serve(Stream s)
+        {
+            try
+            {
+                int panelNo = -1;
+                List<byte> data = new List<byte>();
+                while (true)
+                {
+                    int b = next(s);
+                    if (b == startupByte)
+                    {
+                        panelNo = readStartup(s);
+                        data.Clear();
+                        answer(s, 'T');
+                    }
+                    else if (b == packetStart && panelNo >= 0)
+                    {
+                        byte[] packet = new byte[packetSize];
+                        byte sum = 0;
+                        for (int i = 0; i < packetSize; i++)
+                        {
+                            packet[i] = (byte)next(s);
+                            sum += packet[i];
+                        }
+                        bool good = next(s) == sum;
+                        answer(s, good ? 'D' : 'E');
+                        if (next(s) == lastPacket && good)
+                        {
+                            data.AddRange(packet);
+                            while (data.Count > 0 && data[data.Count - 1] == padding)
+                                data.RemoveAt(data.Count - 1);
+                            Console.WriteLine("DATA " + panelNo + ": " + string.Join(" ", data));
+                            panelNo = -1;
+                        }
+                        else if (good)
+                        {
+                            data.AddRange(packet);
+                        }
+                    }
+                }
+            }
+            catch (EndOfStreamException)
+            {
+            }
+        }
+
+        /// <summary>Reads the rest of the start bytes, the panel number and the 14 date bytes.</summary>
+        static int readStartup(Stream s)
+        {
+            int b;
+            while ((b = next(s)) == startupByte)
+            {
+            }
+            for (int i = 0; i < 14; i++)
+                next(s);
+            return b;
+        }
+    }
+}
