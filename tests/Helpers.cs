@@ -38,40 +38,39 @@ namespace MidApp.Tests
             return true;
         }
 
-        /// <summary>Runs action, closing each message box it opens; gives the alerts' texts.</summary>
-        public static List<string> DismissingAlerts(Action action)
+        /// <summary>Runs action while answer is given each open window, five times a second.</summary>
+        public static void Answering(Action<Form> answer, Action action)
         {
-            AlertListener alerts = new AlertListener();
-            Trace.Listeners.Add(alerts);
-            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
-            closer.Tick += (sender, e) =>
+            System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer { Interval = 200 };
+            answerer.Tick += (sender, e) =>
             {
                 foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
-                    if (f.GetType().Name == "MessageBoxForm")
-                        f.Close();
+                    answer(f);
             };
-            closer.Start();
+            answerer.Start();
             try
             {
                 action();
             }
             finally
             {
-                closer.Stop();
-                Trace.Listeners.Remove(alerts);
+                answerer.Stop();
             }
-            return alerts.texts;
         }
 
-        class AlertListener : TraceListener
+        /// <summary>Runs action, closing each message box it opens; gives their texts.</summary>
+        public static List<string> DismissingAlerts(Action action)
         {
-            public List<string> texts = new List<string>();
-            public override void Write(string message) { }
-            public override void WriteLine(string message)
+            List<string> texts = new List<string>();
+            Answering(f =>
             {
-                if (message.StartsWith("Alert: "))
-                    lock (texts) texts.Add(message.Substring(7));
-            }
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    f.Close();
+                }
+            }, action);
+            return texts;
         }
 
         public static Bitmap Frame(int width, int height, Func<int, int, Color> pixel)

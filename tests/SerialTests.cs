@@ -130,7 +130,7 @@ namespace MidApp.Tests
             foreach (string no in new[] { "255", "0", "x" })
             {
                 ((TextBox)find(app.gui, "panelNoTextBox")).Text = no;
-                Assert.Equal(new[] { "Panel Number Error: Panel Number Error" }, Priv.DismissingAlerts(() => Priv.Click(app.gui, "SendButton")));
+                Assert.Equal(new[] { "Panel Number Error" }, Priv.DismissingAlerts(() => Priv.Click(app.gui, "SendButton")));
                 Assert.False(app.gui._transmitter.isPortOpen());
             }
             Assert.Equal(0, app.sendRequests);
@@ -143,27 +143,45 @@ namespace MidApp.Tests
             ComboBox ports = new ComboBox();
             ports.Items.Add(new KeyValuePair<string, string>("ttyS80", pcPort));
 
-            using (Process panel = StandIn.Start(panelPort))
-            {
+            using (new StandIn(panelPort))
                 Assert.Equal(ports.Items[0], app.gui._transmitter.detectPort(ports.Items));
-                panel.Kill();
-            }
             Assert.Null(app.gui._transmitter.detectPort(ports.Items));
         }
     }
 
-    /// <summary>Starts stubs/PanelStandIn with the arguments and waits until it says it is ready.</summary>
-    static class StandIn
+    /// <summary>stubs/PanelStandIn, started with the arguments; what it prints is kept in lines.</summary>
+    class StandIn : IDisposable
     {
-        public static Process Start(string args)
+        readonly Process p;
+        public readonly List<string> lines = new List<string>();
+
+        public StandIn(string args)
         {
-            Process p = Process.Start(new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PanelStandIn.exe") + " " + args)
+            p = Process.Start(new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PanelStandIn.exe") + " " + args)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             });
             Assert.StartsWith("READY", p.StandardOutput.ReadLine());
-            return p;
+            new System.Threading.Thread(() =>
+            {
+                string line;
+                while ((line = p.StandardOutput.ReadLine()) != null)
+                    lock (lines) lines.Add(line);
+            }) { IsBackground = true }.Start();
+        }
+
+        /// <summary>The data bytes of the messages it received.</summary>
+        public List<string> Messages()
+        {
+            lock (lines) return lines.Where(l => l.StartsWith("DATA ")).ToList();
+        }
+
+        public void Dispose()
+        {
+            if (!p.HasExited)
+                p.Kill();
+            p.WaitForExit();
         }
     }
 }

@@ -1,12 +1,19 @@
 // Stand-in panel (a device): plays an LED sign panel on a serial device path, for trying and testing the
 // program's sending without the hardware. It answers the startup protocol with 'T', each packet with 'D'
-// ('E' on a wrong checksum), ends a message at the 0xFF terminator and prints its data bytes:
+// ('E' on a wrong checksum), ends a message at the 0xFF terminator and prints its data bytes. Given a port
+// number, it is a network panel: the same protocol over TCP on 127.0.0.1 at that port, and on UDP port 65535
+// it answers a discovery datagram with "kayanyazi/<its TCP port>/".
 //   mono PanelStandIn.exe /dev/ttyS81      prints "DATA <panel no>: <byte> <byte> ..." for each message
+//   mono PanelStandIn.exe 47001
 // Under Mono a pseudo-terminal opens only with stubs/serial/run.sh's preload, as for the program itself.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 
 namespace PanelStandIn
 {
@@ -16,12 +23,47 @@ namespace PanelStandIn
 
         public static void Main(string[] args)
         {
+            int tcpPort;
+            if (int.TryParse(args[0], out tcpPort))
+            {
+                serveNetwork(tcpPort);
+                return;
+            }
             using (SerialPort device = new SerialPort(args[0], 9600, Parity.None, 8, StopBits.One))
             {
                 device.Open();
                 device.DiscardInBuffer();
                 Console.WriteLine("READY " + args[0]);
                 serve(device.BaseStream);
+            }
+        }
+
+        static void serveNetwork(int tcpPort)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, tcpPort);
+            listener.Start();
+            UdpClient discovery = new UdpClient();
+            discovery.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            discovery.Client.Bind(new IPEndPoint(IPAddress.Loopback, 65535));
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
+                    discovery.Receive(ref sender);
+                    byte[] reply = Encoding.ASCII.GetBytes("kayanyazi/" + tcpPort + "/");
+                    discovery.Send(reply, reply.Length, sender);
+                }
+            }) { IsBackground = true }.Start();
+            Console.WriteLine("READY " + tcpPort);
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                new Thread(() =>
+                {
+                    using (client)
+                        serve(client.GetStream());
+                }) { IsBackground = true }.Start();
             }
         }
 
@@ -81,7 +123,7 @@ namespace PanelStandIn
                     }
                 }
             }
-            catch (EndOfStreamException)
+            catch (Exception e) when (e is EndOfStreamException || e is IOException)
             {
             }
         }

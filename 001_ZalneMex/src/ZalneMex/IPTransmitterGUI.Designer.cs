@@ -387,7 +387,7 @@ namespace ZalneMex
                 ip0.Bind(destination0);
                 string deviceString = "X";
                 byte[] sendbuf0 = Encoding.ASCII.GetBytes(deviceString);
-                EndPoint ep0 = new IPEndPoint(IPAddress.Broadcast, 65535);
+                EndPoint ep0 = new IPEndPoint(IPAddress.Parse(Utils.Functions.getSetting("PanoBulAdresi")), 65535);
 
                 ip0.SendTo(sendbuf0, ep0);
 
@@ -410,7 +410,7 @@ namespace ZalneMex
                 {
                     try
                     {
-                        ip0.ReceiveMessageFrom(Buffer, 0, 40, ref socketFlags, ref ep0, out packetInformation);
+                        ip0.ReceiveFrom(Buffer, 0, 40, socketFlags, ref ep0);
 
                         String message = ByteToString(Buffer, 0, 40);
                         string port = "";

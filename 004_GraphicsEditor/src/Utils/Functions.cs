@@ -27,13 +27,11 @@ namespace Utils
 
         public static void showUserAlert(string text)
         {
-            Trace.WriteLine("Alert: " + text);
             MessageBox.Show(text);
         }
 
         public static void showUserAlert(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            Trace.WriteLine("Alert: " + caption + ": " + text);
             MessageBox.Show(text, caption, buttons, icon);
         }
 
@@ -41,7 +39,8 @@ namespace Utils
         public const string settingsFile = "ayarlar.dat";
         private static readonly Dictionary<string, string> defaults = new Dictionary<string, string>
         {
-            { "BaslangicByte", "254" }
+            { "BaslangicByte", "254" },
+            { "PanoBulAdresi", "255.255.255.255" }
         };
 
         public static string getWorkingDirectory()
@@ -109,6 +108,14 @@ namespace Utils
             });
             poller.IsBackground = true;
             poller.Start();
+        }
+
+        /// <summary>An IPv4 address: four numbers 0..255 joined by dots.</summary>
+        public static bool IsAddressValid(string address)
+        {
+            string[] parts = address.Split('.');
+            byte b;
+            return parts.Length == 4 && Array.TrueForAll(parts, p => byte.TryParse(p, out b) && p == b.ToString());
         }
 
         /// <summary>Turkish letters and the one-byte codes the panel shows them by (those of code page 1254).</summary>

@@ -186,13 +186,27 @@ namespace TransmitterLib
         private byte[] getStartupProtocol(byte[] prog14,int startupbyte)
         {
             Functions.LogMethod("Transmitter");
+            byte[] start = buildStartupProtocol(prog14, startupbyte, _gui.getPanelNo());
+
+            for (int i = 0; i < start.Length; i++)
+            {
+                _gui._logger.SetLogText(start[i], Color.GreenYellow, LoggerId.pcOut);
+                _gui._logger.SetLogText("Protocol", Color.GreenYellow, LoggerId.pcOut, true);
+            }
+
+            return start;
+        }
+
+        /** 18 byte startup: 3 start bytes, panel no, 14 byte program data (date) **/
+        public static byte[] buildStartupProtocol(byte[] prog14, int startupbyte, int panelNo)
+        {
             byte[] start = new byte[18];
             DateTime date = DateTime.Now;
 
             start[0] = (byte)startupbyte;
             start[1] = (byte)startupbyte;
             start[2] = (byte)startupbyte;
-            start[3] = (byte)_gui.getPanelNo();
+            start[3] = (byte)panelNo;
             if (prog14 != null && prog14.Length == 14)
             {
                 start[4] = prog14[0];
@@ -226,12 +240,6 @@ namespace TransmitterLib
                 start[15] = (byte)((int)(date.Minute) % 10);
                 start[16] = (byte)((int)(date.Second) / 10);
                 start[17] = (byte)((int)(date.Second) % 10);
-            }
-
-            for (int i = 0; i < start.Length; i++)
-            {
-                _gui._logger.SetLogText(start[i], Color.GreenYellow, LoggerId.pcOut);
-                _gui._logger.SetLogText("Protocol", Color.GreenYellow, LoggerId.pcOut, true);
             }
 
             return start;
