@@ -19,9 +19,18 @@ namespace MidApp.Tests
             return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
         }
 
+        /// <summary>Clicks the button, then lets the window handle what that left, as its message loop would.</summary>
         public static void Click(Control root, string name)
         {
             ((Button)root.Controls.Find(name, true)[0]).PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>Works in a new empty folder, with the settings file pointing discovery at this machine.</summary>
+        public static void FreshWorkingDirectory()
+        {
+            Environment.CurrentDirectory = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "midapp-" + Guid.NewGuid())).FullName;
+            System.IO.File.WriteAllText(Utils.Functions.settingsFile, "PanoBulAdresi\tstring\t127.0.0.1\n");
         }
 
         /// <summary>Runs the window's messages until done() holds or the time is up.</summary>
@@ -38,7 +47,7 @@ namespace MidApp.Tests
             return true;
         }
 
-        /// <summary>Runs action while answer is given each open window, five times a second.</summary>
+        /// <summary>Runs action while answer is given each open window, five times a second, then the messages it left.</summary>
         public static void Answering(Action<Form> answer, Action action)
         {
             System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -51,6 +60,7 @@ namespace MidApp.Tests
             try
             {
                 action();
+                Application.DoEvents();
             }
             finally
             {

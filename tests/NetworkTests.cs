@@ -45,11 +45,10 @@ namespace MidApp.Tests
 
         public NetworkTests()
         {
-            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "midapp-" + Guid.NewGuid())).FullName;
-            File.WriteAllText(Utils.Functions.settingsFile, "PanoBulAdresi\tstring\t127.0.0.1\n");
+            Priv.FreshWorkingDirectory();
         }
 
-        static void savedPanels(params string[] panels)
+        public static void savedPanels(params string[] panels)
         {
             File.WriteAllLines("ips.dat", panels.Select(p => "ip" + p + "\tstring\t" + p));
         }

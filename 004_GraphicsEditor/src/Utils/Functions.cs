@@ -35,12 +35,23 @@ namespace Utils
             MessageBox.Show(text, caption, buttons, icon);
         }
 
-        /// <summary>The settings file, in the working directory; a key it lacks takes its default from here.</summary>
+        /// <summary>
+        /// The settings file, in the working directory; a key it lacks takes its default from here. The panel's
+        /// format: rows, columns, colour mode (newcolorMode), layering (ColorLayering), layering style
+        /// (LayeringStyle: 0 pwm, 1 onoff), brightness and speed.
+        /// </summary>
         public const string settingsFile = "ayarlar.dat";
         private static readonly Dictionary<string, string> defaults = new Dictionary<string, string>
         {
             { "BaslangicByte", "254" },
-            { "PanoBulAdresi", "255.255.255.255" }
+            { "PanoBulAdresi", "255.255.255.255" },
+            { "SatirSayisi", "16" },
+            { "SutunSayisi", "96" },
+            { "RenkModu", "3" },
+            { "Katman", "2" },
+            { "KatmanStili", "1" },
+            { "Parlaklik", "15" },
+            { "Hiz", "5" }
         };
 
         public static string getWorkingDirectory()

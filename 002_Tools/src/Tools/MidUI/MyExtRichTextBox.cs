@@ -15,7 +15,7 @@ namespace MyExtRichTextBox
         private readonly Dictionary<char, PictureBox> objects = new Dictionary<char, PictureBox>();
         private char nextObjectChar = '\uE000';
 
-        /// <summary>Puts a picture object at the caret.</summary>
+        /// <summary>Puts a picture object at the caret, after the selected text (which sending leaves selected).</summary>
         public void InsertMyObject(string command, Bitmap image)
         {
             int height = Font.Height;
@@ -27,6 +27,7 @@ namespace MyExtRichTextBox
             picture.Size = new Size(System.Math.Max(1, image.Width * height / System.Math.Max(1, image.Height)), height);
             objects[nextObjectChar] = picture;
             Controls.Add(picture);
+            Select(SelectionStart + SelectionLength, 0);
             SelectedText = (nextObjectChar++).ToString();
         }
 
