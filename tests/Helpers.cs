@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Drawing;
 using System.Reflection;
 using System.Threading;
@@ -29,8 +31,14 @@ namespace MidApp.Tests
         /// <summary>Works in a new empty folder, with the settings file pointing discovery at this machine.</summary>
         public static void FreshWorkingDirectory()
         {
-            Environment.CurrentDirectory = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "midapp-" + Guid.NewGuid())).FullName;
-            System.IO.File.WriteAllText(Utils.Functions.settingsFile, "PanoBulAdresi\tstring\t127.0.0.1\n");
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "midapp-" + Guid.NewGuid())).FullName;
+            File.WriteAllText(Utils.Functions.settingsFile, "PanoBulAdresi\tstring\t127.0.0.1\n");
+        }
+
+        /// <summary>Writes ips.dat with the panels ("ip_port_panelNo_checked").</summary>
+        public static void SavedPanels(params string[] panels)
+        {
+            File.WriteAllLines("ips.dat", panels.Select(p => "ip" + p + "\tstring\t" + p));
         }
 
         /// <summary>Runs the window's messages until done() holds or the time is up.</summary>
@@ -53,7 +61,7 @@ namespace MidApp.Tests
             System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer { Interval = 200 };
             answerer.Tick += (sender, e) =>
             {
-                foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     answer(f);
             };
             answerer.Start();
@@ -110,5 +118,41 @@ namespace MidApp.Tests
         public void insertCommand(string command, Bitmap bitmap, string name) { commands.Add(command); }
         public int getTempFileNo() { return tempFileNo; }
         public void increaseTempFileNo() { tempFileNo++; }
+    }
+
+    /// <summary>stubs/PanelStandIn, started with the arguments; what it prints is kept in lines.</summary>
+    class StandIn : IDisposable
+    {
+        readonly Process p;
+        public readonly List<string> lines = new List<string>();
+
+        public StandIn(string args)
+        {
+            p = Process.Start(new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PanelStandIn.exe") + " " + args)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            Assert.StartsWith("READY", p.StandardOutput.ReadLine());
+            new System.Threading.Thread(() =>
+            {
+                string line;
+                while ((line = p.StandardOutput.ReadLine()) != null)
+                    lock (lines) lines.Add(line);
+            }) { IsBackground = true }.Start();
+        }
+
+        /// <summary>The data bytes of the messages it received.</summary>
+        public List<string> Messages()
+        {
+            lock (lines) return lines.Where(l => l.StartsWith("DATA ")).ToList();
+        }
+
+        public void Dispose()
+        {
+            if (!p.HasExited)
+                p.Kill();
+            p.WaitForExit();
+        }
     }
 }

@@ -72,7 +72,7 @@ namespace MidApp.Tests
         {
             using (StandIn panel = new StandIn("47051"))
             {
-                NetworkTests.savedPanels("127.0.0.1_47051_1_1");
+                Priv.SavedPanels("127.0.0.1_47051_1_1");
                 MainForm main = withMessage();
                 Priv.Click(Priv.Get<IPTransmitterGUI>(main, "ipTransmitterGUI"), "button1");
                 Assert.True(Priv.Pump(() => panel.Messages().Count == 1));

@@ -48,11 +48,6 @@ namespace MidApp.Tests
             Priv.FreshWorkingDirectory();
         }
 
-        public static void savedPanels(params string[] panels)
-        {
-            File.WriteAllLines("ips.dat", panels.Select(p => "ip" + p + "\tstring\t" + p));
-        }
-
         static string ipsDat { get { return File.Exists("ips.dat") ? File.ReadAllText("ips.dat") : ""; } }
 
         static void add(App app, string ip, string port, string panelNo)
@@ -104,7 +99,7 @@ namespace MidApp.Tests
         {
             using (StandIn first = new StandIn("47021"), second = new StandIn("47022"), unchecked_ = new StandIn("47023"))
             {
-                savedPanels("127.0.0.1_47021_1_1", "127.0.0.1_47022_1_1", "127.0.0.1_47023_1_0");
+                Priv.SavedPanels("127.0.0.1_47021_1_1", "127.0.0.1_47022_1_1", "127.0.0.1_47023_1_0");
                 App app = new App();
                 app.gui.loadIPS();
                 List<ProgressBar> rows = null;
@@ -133,7 +128,7 @@ namespace MidApp.Tests
         {
             using (StandIn panel = new StandIn("47031"))
             {
-                savedPanels("127.0.0.1_47031_1_1");
+                Priv.SavedPanels("127.0.0.1_47031_1_1");
                 App app = new App { withDialog = false };
                 app.gui.loadIPS();
                 bool dialogShown = false;
@@ -150,7 +145,7 @@ namespace MidApp.Tests
         [Fact]
         public void EntryWithAnInvalidAddressIsNotSentToAndSaysSo()
         {
-            savedPanels("127.0.0.300_47041_1_1");
+            Priv.SavedPanels("127.0.0.300_47041_1_1");
             App app = new App();
             app.gui.loadIPS();
             TransmissionDialog dialog = null;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
@@ -146,42 +145,6 @@ namespace MidApp.Tests
             using (new StandIn(panelPort))
                 Assert.Equal(ports.Items[0], app.gui._transmitter.detectPort(ports.Items));
             Assert.Null(app.gui._transmitter.detectPort(ports.Items));
-        }
-    }
-
-    /// <summary>stubs/PanelStandIn, started with the arguments; what it prints is kept in lines.</summary>
-    class StandIn : IDisposable
-    {
-        readonly Process p;
-        public readonly List<string> lines = new List<string>();
-
-        public StandIn(string args)
-        {
-            p = Process.Start(new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PanelStandIn.exe") + " " + args)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            Assert.StartsWith("READY", p.StandardOutput.ReadLine());
-            new System.Threading.Thread(() =>
-            {
-                string line;
-                while ((line = p.StandardOutput.ReadLine()) != null)
-                    lock (lines) lines.Add(line);
-            }) { IsBackground = true }.Start();
-        }
-
-        /// <summary>The data bytes of the messages it received.</summary>
-        public List<string> Messages()
-        {
-            lock (lines) return lines.Where(l => l.StartsWith("DATA ")).ToList();
-        }
-
-        public void Dispose()
-        {
-            if (!p.HasExited)
-                p.Kill();
-            p.WaitForExit();
         }
     }
 }

@@ -157,7 +157,7 @@ namespace GraphicsEditor
             Utils.Functions.la("buttonImageOrderDown", "Down", "Aşağı");
             Utils.Functions.la("checkBoxInverse", "Inverse", "Ters");
             Utils.Functions.la("checkBoxMergeColors", "Merge Colors", "Renkleri Birleştir");
-            Utils.Functions.la("checkBoxStretch", "Inverse", "Resmi Uzat");
+            Utils.Functions.la("checkBoxStretch", "Stretch", "Resmi Uzat");
             Utils.Functions.la("labelSkipFrame", "Division Coef", "Kısaltma Oranı");
             Utils.Functions.la("colorLabelRed", "Red", "Kırmızı");
             Utils.Functions.la("colorLabelBlue", "Blue", "Mavi");
