@@ -59,11 +59,26 @@ namespace Utils
             return Environment.CurrentDirectory;
         }
 
+        private static Dictionary<string, Ayar> settings = new Dictionary<string, Ayar>();
+        private static string settingsLoadedFrom;
+
+        /// <summary>A setting, read again from the file only when the file (or the working directory) changed:
+        /// the simulator asks for "BaslangicByte" at every byte it receives.</summary>
         public static string getSetting(string key)
         {
-            Dictionary<string, Ayar> settings = new Dictionary<string, Ayar>();
-            loadSettings(Path.Combine(getWorkingDirectory(), settingsFile), false, ref settings);
-            return settings.ContainsKey(key) ? settings[key].value : defaults[key];
+            string path = Path.Combine(getWorkingDirectory(), settingsFile);
+            string version = path + File.GetLastWriteTimeUtc(path).Ticks;
+            lock (defaults)
+            {
+                if (version != settingsLoadedFrom)
+                {
+                    Dictionary<string, Ayar> loaded = new Dictionary<string, Ayar>();
+                    loadSettings(path, false, ref loaded);
+                    settings = loaded;
+                    settingsLoadedFrom = version;
+                }
+                return settings.ContainsKey(key) ? settings[key].value : defaults[key];
+            }
         }
 
         public static int getint(string key)

@@ -45,7 +45,8 @@ namespace MyExtRichTextBox
         {
             get
             {
-                if (SelectionLength == 1 && GetMyObjectByCharPosition(SelectionStart) != null)
+                string selected = SelectedText;
+                if (selected.Length == 1 && objects.ContainsKey(selected[0]))
                     return RichTextBoxSelectionTypes.Object;
                 return base.SelectionType;
             }
