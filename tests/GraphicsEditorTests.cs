@@ -20,7 +20,7 @@ namespace MidApp.Tests
         static readonly Color[] bit3Colours = { Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.White, Color.Black };
 
         /// <summary>A 2-frame GIF, 8 x 16, frame delays 50 and 120, each frame another pattern of panel colours.</summary>
-        static string twoFrameGif()
+        internal static string twoFrameGif()
         {
             string path = Path.Combine(Path.GetTempPath(), "anim2.gif");
             using (var gif = new SixLabors.ImageSharp.Image<Rgba32>(8, 16))

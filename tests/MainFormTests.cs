@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GraphicsEditor;
 using TransmitterLib;
@@ -33,20 +34,68 @@ namespace MidApp.Tests
             box.Select(1, 1);
             Priv.Click(main, "buttonEditor");
             Editor editor = Priv.Get<Editor>(main, "editor");
+            newBitmap(editor, "8", "red");
+            Priv.Click(editor, "buttonFill");
+            Priv.Click(editor, "addToTextButton");
+            Assert.StartsWith("<graphics|tempFile", box.GetMyObjectByCharPosition(2).Name);
+            return main;
+        }
+
+        /// <summary>"New Bitmap" in the editor, answered with the width and the name.</summary>
+        static void newBitmap(Editor editor, string width, string name)
+        {
             Priv.Answering(f =>
             {
                 NewSizeBox size = f as NewSizeBox;
                 if (size != null)
                 {
-                    size.textBoxWidth.Text = "8";
-                    size.textBoxName.Text = "red";
+                    size.textBoxWidth.Text = width;
+                    size.textBoxName.Text = name;
                     size.DialogResult = DialogResult.OK;
                 }
             }, () => Priv.Click(editor, "newGraphicButton"));
-            Priv.Click(editor, "buttonFill");
+        }
+
+        /// <summary>Presses the mouse on the frame's thumbnail in the editor's list, which selects it.</summary>
+        static void selectFrame(Editor editor, string name)
+        {
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(editor.Controls.Find(name, true)[0], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            Application.DoEvents();
+        }
+
+        /// <summary>With four frames in the list (two new, two imported from a GIF), "Add Sliding Image" and
+        /// "Delete Bitmap" make the thumbnails anew; the dropped ones must not end the program when painted.</summary>
+        [Fact]
+        public void EditorWithFourFramesAddsOneToTheMessageAndDeletesOne()
+        {
+            MainForm main = new MainForm();
+            main.Show();
+            Priv.Click(main, "buttonEditor");
+            Editor editor = Priv.Get<Editor>(main, "editor");
+            newBitmap(editor, "24", "a");
+            newBitmap(editor, "24", "b");
+            Priv.Answering(f =>
+            {
+                if (f is ImportWindow)
+                    ((Button)f.Controls.Find("buttonOk", true)[0]).PerformClick();
+            }, () => Assert.True(editor.import(GraphicsEditorTests.twoFrameGif())));
+            editor.prepareThumbnails();
+            List<string> order = Priv.Get<List<string>>(editor, "orderList");
+            Assert.Equal(4, order.Count);
+
+            selectFrame(editor, "anim2.gif_F_1");
             Priv.Click(editor, "addToTextButton");
-            Assert.StartsWith("<graphics|tempFile", box.GetMyObjectByCharPosition(2).Name);
-            return main;
+            Assert.False(editor.IsDisposed || main.IsDisposed);
+            Assert.StartsWith("<graphics|tempFile", Priv.Get<Box>(main, "messageTextBox").GetMyObjectByCharPosition(0).Name);
+
+            string first = order[0];
+            selectFrame(editor, first);
+            Priv.Click(editor, "buttonDeleteImage");
+            Priv.Pump(() => false, 300);
+            Assert.False(editor.IsDisposed || main.IsDisposed);
+            Assert.Equal(3, order.Count);
+            Assert.DoesNotContain(first, order);
         }
 
         static string status(MainForm main) { return Priv.Get<Label>(main, "labelStatus").Text; }

@@ -299,6 +299,8 @@ namespace GraphicsEditor
         private void clearGroupboxBitmaps()
         {
             Utils.Functions.LogMethod("GraphicsEditor");
+            while (bitmapsGroupBox.Controls.Count > 0)
+                bitmapsGroupBox.Controls[0].Dispose(); // Mono still paints a thumbnail taken out of the list
             bitmapsGroupBox.Controls.Clear();
         }
 
