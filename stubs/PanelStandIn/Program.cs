@@ -3,7 +3,7 @@
 // ('E' on a wrong checksum), ends a message at the 0xFF terminator and prints its data bytes. Given a port
 // number, it is a network panel: the same protocol over TCP on 127.0.0.1 at that port, and on UDP port 65535
 // it answers a discovery datagram with "kayanyazi/<its TCP port>/".
-//   mono PanelStandIn.exe /dev/ttyS81      prints "DATA <panel no>: <byte> <byte> ..." for each message
+//   mono PanelStandIn.exe /dev/ttyS80      prints "DATA <panel no>: <byte> <byte> ..." for each message
 //   mono PanelStandIn.exe 47001
 // Under Mono a pseudo-terminal opens only with stubs/serial/run.sh's preload, as for the program itself.
 using System;
