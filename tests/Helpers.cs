@@ -76,14 +76,19 @@ namespace MidApp.Tests
             }
         }
 
-        /// <summary>Runs action, closing each message box it opens; gives their texts.</summary>
-        public static List<string> DismissingAlerts(Action action)
+        /// <summary>Runs action, closing each message box it opens once it has been up for readingMs; gives their texts.</summary>
+        public static List<string> DismissingAlerts(Action action, int readingMs = 0)
         {
             List<string> texts = new List<string>();
+            Stopwatch reading = new Stopwatch();
             Answering(f =>
             {
                 if (f.GetType().Name == "MessageBoxForm")
                 {
+                    reading.Start();
+                    if (reading.ElapsedMilliseconds < readingMs)
+                        return;
+                    reading.Reset();
                     texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
                     f.Close();
                 }

@@ -142,22 +142,30 @@ namespace MidApp.Tests
             }
         }
 
+        /// <summary>The valid panel's send ends while the alert is still up (read for 1.5 s); the dialog closes
+        /// once the alert has gone.</summary>
         [Fact]
-        public void EntryWithAnInvalidAddressIsNotSentToAndSaysSo()
+        public void EntryWithAnInvalidAddressIsNotSentToAndSaysSoWhileTheOtherIsSent()
         {
-            Priv.SavedPanels("127.0.0.300_47041_1_1");
-            App app = new App();
-            app.gui.loadIPS();
-            TransmissionDialog dialog = null;
-            List<string> alerts = Priv.DismissingAlerts(() =>
+            using (StandIn panel = new StandIn("47041"))
             {
-                Priv.Click(app.gui, "button1");
-                dialog = Application.OpenForms.OfType<TransmissionDialog>().Single();
-                Priv.Pump(() => dialog.IsDisposed, 3000);
-            });
-            Assert.Equal(new[] { "127.0.0.300 alıcısının IP adresi hatalı!" }, alerts);
-            Assert.Empty(dialog.panel1.Controls);
-            Assert.True(dialog.IsDisposed);
+                Priv.SavedPanels("127.0.0.1_47041_1_1", "127.0.0.300_47042_1_1");
+                App app = new App();
+                app.gui.loadIPS();
+                TransmissionDialog dialog = null;
+                int rowControls = 0;
+                List<string> alerts = Priv.DismissingAlerts(() =>
+                {
+                    Priv.Click(app.gui, "button1");
+                    dialog = Application.OpenForms.OfType<TransmissionDialog>().Last();
+                    rowControls = dialog.panel1.Controls.Count;
+                    Priv.Pump(() => dialog.IsDisposed, 3000);
+                }, 1500);
+                Assert.Equal(new[] { "127.0.0.300 alıcısının IP adresi hatalı!" }, alerts);
+                Assert.Single(panel.Messages());
+                Assert.Equal(2, rowControls);
+                Assert.True(dialog.IsDisposed);
+            }
         }
     }
 }

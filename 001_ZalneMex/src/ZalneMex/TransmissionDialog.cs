@@ -75,11 +75,12 @@ namespace ZalneMex
             ended++;
         }
 
+        /// <summary>Closes once every panel has ended. While a modal window is up this window is disabled and
+        /// Close does nothing (Mono), so the timer goes on until it has closed; disposing stops it.</summary>
         private void closeTimer_Tick(object sender, EventArgs e)
         {
             if (ended >= count)
             {
-                closeTimer.Stop();
                 Close();
             }
         }
