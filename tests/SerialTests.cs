@@ -21,11 +21,12 @@ namespace MidApp.Tests
             public TransmitterGUI gui;
             public List<byte> message;
             public int sendRequests, completed;
+            public bool nostart;
             public void sendDATA()
             {
                 sendRequests++;
                 gui._transmitter.byteListToSend = new List<byte>(message);
-                gui._transmitter.send(message.Count, false, Functions.getint("BaslangicByte"));
+                gui._transmitter.send(message.Count, nostart, Functions.getint("BaslangicByte"));
             }
             public void sendComplete() { completed++; }
         }
@@ -60,13 +61,17 @@ namespace MidApp.Tests
             return b;
         }
 
+        /// <summary>First "Stay Connected" fails (the simulator has no port yet): that must not close the next send.</summary>
         [Fact]
         public void MessageOfSeveralPacketsReachesTheSimulatorEveryPacketAnswered()
         {
             App app = rig(150);
             app.gui._logger.isTest.Checked = true;
+            Assert.Equal(new[] { "Seri Port Açılamadı : -" }, Priv.DismissingAlerts(() => app.gui.setStayConnectedExternally(true)));
+            Assert.False(app.gui.checkBoxAllwaysOpen.Checked);
             Assert.Contains(panelPort, app.gui._logger.TestComSelectionComboBox.Items.Cast<object>());
-            app.gui._logger.TestComSelectionComboBox.SelectedItem = panelPort;
+            app.gui.setSelectedTestCom(panelPort);
+            Assert.Equal(panelPort, app.gui.getSelectedTestCom());
 
             Priv.Click(app.gui, "SendButton");
             Assert.True(Priv.Pump(() => app.completed == 1 && find(app.gui, "SendButton").Enabled, 20000));
@@ -80,6 +85,27 @@ namespace MidApp.Tests
             Assert.DoesNotContain("RESEND", simIn);
             Assert.Contains("Data", app.gui._logger.getLogTextBox(LoggerId.pcOut).Text);
             Assert.False(app.gui._transmitter.isPortOpen());
+
+            // A packet answered 'E' whose end byte comes on its own: the simulator waits for the same packet again
+            Assert.True(app.gui._simTransmitter.openPort());
+            using (SerialPort pc = new SerialPort(pcPort, 9600) { ReadTimeout = 5000 })
+            {
+                pc.Open();
+                byte[] startup = Transmitter.buildStartupProtocol(null, 254, 1), packet = new byte[66];
+                pc.Write(startup, 0, startup.Length);
+                Assert.Equal((int)'T', pc.ReadByte());
+                packet[0] = 0xFD;
+                packet[1] = 9;
+                packet[65] = 8;
+                pc.Write(packet, 0, packet.Length);
+                Assert.Equal((int)'E', pc.ReadByte());
+                pc.Write(new byte[] { 0xFF }, 0, 1);
+                Priv.Pump(() => false, 500);
+                packet[65] = 9;
+                pc.Write(packet, 0, packet.Length);
+                Assert.Equal((int)'D', pc.ReadByte());
+            }
+            app.gui.ClosePorts();
         }
 
         [Fact]
@@ -95,6 +121,13 @@ namespace MidApp.Tests
                 Assert.Equal(new byte[] { 254, 254, 254, 1 }, got.Take(4));
                 Assert.Equal(app.message, got.Skip(18).Take(10));
                 Assert.Equal(0xFF, got[28]);
+
+                // without the start: the data alone
+                app.nostart = true;
+                Priv.Click(app.gui, "SendButton");
+                Assert.Equal(app.message, read(peer, 10));
+                Priv.Pump(() => false, 300);
+                Assert.Equal(0, peer.BytesToRead);
             }
             Assert.True(Priv.Pump(() => !app.gui._transmitter.isPortOpen()));
         }

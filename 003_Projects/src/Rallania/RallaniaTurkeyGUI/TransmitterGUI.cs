@@ -53,7 +53,7 @@ namespace TransmitterLib
         public void disableSomeItems() {
             Functions.LogMethod("TransmitterGUI");
             someItemsDisabled = true;
-            this.panelNoTextBox.Enabled = true;
+            this.panelNoTextBox.Enabled = false;
             this.BaudRateComboBox.Enabled = false;
         }
         private void processTimer() {

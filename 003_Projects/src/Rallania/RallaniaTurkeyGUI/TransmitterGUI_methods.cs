@@ -85,7 +85,7 @@ namespace TransmitterLib
         public void setSelectedTestCom(String s)
         {
             Functions.LogMethod("TransmitterGUI");
-            _logger.TestComSelectionComboBox.SelectedText = s;
+            _logger.TestComSelectionComboBox.SelectedIndex = _logger.TestComSelectionComboBox.Items.IndexOf(s);
         }
 
         /// <summary>Fills the port list with (shown name, port name) pairs, keeping the chosen port.</summary>
@@ -113,7 +113,7 @@ namespace TransmitterLib
                 {
                     ports[i] = ports[i].Remove(ports[i].Length-1);
                 }
-                if (ComSelectionComboBox.SelectedItem!=null && ComSelectionComboBox.SelectedItem.ToString() != ports[i]) {
+                if (getSelectedCom() != ports[i]) {
                     _logger.TestComSelectionComboBox.Items.Add(ports[i]);
                 }
             }
@@ -251,7 +251,7 @@ namespace TransmitterLib
             
             }
             else {
-                setClosePortSignal(true);
+                setClosePortSignal(_transmitter.isPortOpen());
             }
         }
 

@@ -39,6 +39,8 @@ namespace TransmitterLib
 
         int errorCount = 0;
 
+        byte[] checksumResponse = new byte[1];
+
         public simTransmitter(iComTransmitterListener _app, TransmitterGUI gui)
         {
             this.calculatedCheckSum[0] = 0;
@@ -159,6 +161,7 @@ namespace TransmitterLib
                 {
                     Functions.showUserAlert("Okuma tamponu doluyor", "Simülatör Bağlantı Hatası", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     closePort();
+                    return;
                 }
 
 
@@ -249,8 +252,7 @@ namespace TransmitterLib
                 {
                     _gui._logger.SetLogText("dongu:" + donguNo, Color.Violet, LoggerId.simIn, true);
 
-                    byte[] temp = new byte[1];
-                    temp[0] = 0;
+                    byte[] temp = checksumResponse;
 
                     while (!sonlandir && !(portTestReceive.IsOpen == false))
                     {

@@ -179,6 +179,7 @@ namespace TransmitterLib
                 catch (Exception ex)
                 {
                     Functions.showUserAlert("Buffer Write Error", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    reset();
                 }
             }
         }
@@ -380,11 +381,12 @@ namespace TransmitterLib
                 {
                     start = getStartupProtocol(programDATA, startupbyte);
                 }
+                bool written = true;
                 try
                 {
                     port.Write(start, 0, start.Length);
 
-                    byte[] simple = new byte[byteListToSend.Count + 1];
+                    byte[] simple = new byte[byteListToSend.Count + (noStart ? 0 : 1)];
                     for (int i = 0; i < byteListToSend.Count; i++)
                     {
                         simple[i] = byteListToSend[i];
@@ -402,7 +404,8 @@ namespace TransmitterLib
                 }
                 catch
                 {
-
+                    Functions.showUserAlert("Buffer Write Error", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    written = false;
                 }
                 if (_gui.checkBoxAllwaysOpen.Checked)
                 {
@@ -412,7 +415,8 @@ namespace TransmitterLib
                 {
                     _gui.setClosePortSignal(true);
                 }
-                sendComplete();
+                if (written)
+                    sendComplete();
                 errorCount = 0;
             }
         }
