@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 using ZalneMex;
@@ -91,6 +94,21 @@ namespace MidApp.Tests
                 app.list.SetItemChecked(0, true);
                 Assert.Equal("127.0.0.1:47011", app.entries().Single().Split('=')[0]);
                 Assert.Contains("127.0.0.1_47011_1", ipsDat);
+            }
+
+            // a panel whose answer, shorter than the buffer, has no closing '/'
+            using (UdpClient panel = new UdpClient(new IPEndPoint(IPAddress.Loopback, 65535)))
+            {
+                new System.Threading.Thread(() =>
+                {
+                    IPEndPoint from = null;
+                    panel.Receive(ref from);
+                    byte[] answer = Encoding.ASCII.GetBytes("kayanyazi/47012");
+                    panel.Send(answer, answer.Length, from);
+                }) { IsBackground = true }.Start();
+                App app = new App();
+                Priv.Click(app.gui, "button2");
+                Assert.Contains("*127.0.0.1:47012=127.0.0.1_47012_1-", app.entries());
             }
         }
 

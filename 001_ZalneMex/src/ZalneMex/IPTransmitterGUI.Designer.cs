@@ -221,6 +221,7 @@ namespace ZalneMex
                 }
                 catch
                 {
+                    System.Windows.Forms.MessageBox.Show(_transmitterName + " alıcısının portu hatalı!");
                     continue;
                 }
                 if (targetAddress == "")
@@ -281,7 +282,9 @@ namespace ZalneMex
                 }
                 catch
                 {
-                    dlg.count--; continue;
+                    dlg.count--;
+                    System.Windows.Forms.MessageBox.Show(_transmitterName + " alıcısının portu hatalı!");
+                    continue;
                 }
                 if (targetAddress == "")
                 {
@@ -356,7 +359,7 @@ namespace ZalneMex
             box1.Add(port);
             box1.Add(panelNo);
             KeyValuePair<string, List<string>> box = new KeyValuePair<string, List<string>>(discoveryS + ip + ":" + port, box1);
-            if (!listboxContains(box.Key) && !listboxContains(box.Key.Remove(0, 1)))
+            if (!listboxContains(ip + ":" + port) && !listboxContains("*" + ip + ":" + port))
             {
                 listBoxIP.Items.Insert(index, box);
 
@@ -378,10 +381,11 @@ namespace ZalneMex
 
         private void StartListener()
         {
+            Socket ip0 = null;
             try
             {
                
-                Socket ip0 = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                ip0 = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 IPEndPoint destination0 = new IPEndPoint(IPAddress.Any, 65534);
                 ip0.EnableBroadcast = true;
                 ip0.Bind(destination0);
@@ -410,9 +414,9 @@ namespace ZalneMex
                 {
                     try
                     {
-                        ip0.ReceiveFrom(Buffer, 0, 40, socketFlags, ref ep0);
+                        int received = ip0.ReceiveFrom(Buffer, 0, 40, socketFlags, ref ep0);
 
-                        String message = ByteToString(Buffer, 0, 40);
+                        String message = ByteToString(Buffer, 0, received);
                         string port = "";
                        
                         if (parseMessage(message,out port))
@@ -427,6 +431,8 @@ namespace ZalneMex
             }
             catch (Exception ex)
             {
+                if (ip0 != null)
+                    ip0.Close();
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Ağ hatası!");
             }
 
@@ -515,6 +521,7 @@ namespace ZalneMex
                 KeyValuePair<string, List<string>> temp = (KeyValuePair<string, List<string>>)listBoxIP.Items[e.Index];
                 listBoxIP.Items.Remove(temp);
                 addPanel(temp.Value[0], temp.Value[1], temp.Value[2], false, e.Index);
+                listBoxIP.SetItemCheckState(e.Index, e.NewValue);
                 saveIPS();
             }
         }
