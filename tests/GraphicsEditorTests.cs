@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GraphicsEditor;
 using Gif.Components;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.Formats.Gif;
@@ -19,7 +23,7 @@ namespace MidApp.Tests
     {
         static readonly Color[] bit3Colours = { Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.White, Color.Black };
 
-        /// <summary>A 2-frame GIF, 8 x 16, frame delays 50 and 120, each frame another pattern of panel colours.</summary>
+        /// <summary>A 2-frame GIF, 8 x 16, frame delays 50 and 120 ms, each frame another pattern of panel colours.</summary>
         internal static string twoFrameGif()
         {
             string path = Path.Combine(Path.GetTempPath(), "anim2.gif");
@@ -33,8 +37,8 @@ namespace MidApp.Tests
                         gif.Frames.RootFrame[x, y] = new Rgba32(a.R, a.G, a.B);
                         second[x, y] = new Rgba32(b.R, b.G, b.B);
                     }
-                gif.Frames.RootFrame.Metadata.GetGifMetadata().FrameDelay = 50;
-                second.Metadata.GetGifMetadata().FrameDelay = 120;
+                gif.Frames.RootFrame.Metadata.GetGifMetadata().FrameDelay = 5;
+                second.Metadata.GetGifMetadata().FrameDelay = 12;
                 gif.Save(path, new GifEncoder());
             }
             return path;
@@ -62,6 +66,22 @@ namespace MidApp.Tests
             Assert.Equal(120, waits["anim2.gif_F_1"]);
             Assert.Equal(bit3Colours[3].ToArgb(), frames["anim2.gif_F_0"].GetPixel(1, 2).ToArgb());
             Assert.Equal(bit3Colours[2].ToArgb(), frames["anim2.gif_F_1"].GetPixel(1, 2).ToArgb());
+
+            // the import window's Reset takes the levels back in its preview too
+            ImportWindow window = new ImportWindow(ge, (Bitmap)Image.FromFile(twoFrameGif()), "anim2.gif", false);
+            window.Show();
+            window.trackBarRed.Value = 255;
+            typeof(TrackBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.trackBarRed, new object[] { System.EventArgs.Empty });
+            Assert.Equal(Color.FromArgb(255, 0, 255).ToArgb(), window.tempBitmaps["anim2.gif_F_0"].GetPixel(0, 2).ToArgb());
+            Priv.Click(window, "buttonReset");
+            Assert.Equal(Color.Blue.ToArgb(), window.tempBitmaps["anim2.gif_F_0"].GetPixel(0, 2).ToArgb());
+            window.Dispose();
+
+            // an image wider than 255 columns at the panel's height is cut to 255
+            string wide = Path.Combine(Path.GetTempPath(), "wide.bmp");
+            Priv.Frame(600, 16, (x, y) => Color.Red).Save(wide, ImageFormat.Bmp);
+            Assert.Contains("Resim Uzunluğu 255 pikselden fazla. Resim yeniden boyutlandırıldı!", Priv.DismissingAlerts(() => Assert.True(ge.import(wide, true))));
+            Assert.Equal(255, frames["wide.bmp_F_0"].Width);
             ge.Dispose();
         }
 
@@ -86,9 +106,28 @@ namespace MidApp.Tests
             ge.Dispose();
         }
 
+        /// <summary>Export Gif keeps each frame's wait; the encoder keeps every frame of a full colour image.</summary>
         [Fact]
         public void ExportedGifOfAFullColourImageReadsBackWithEveryFrame()
         {
+            Editor ge = newEditor(new EditorRecorder());
+            ge.import(twoFrameGif(), true);
+            string exported = Path.Combine(Path.GetTempPath(), "waits.gif");
+            File.Delete(exported);
+            Priv.Answering(f =>
+            {
+                if (f.GetType().Name != "DialogForm")
+                    return;
+                List<Control> all = new List<Control>();
+                for (int i = -1; i < all.Count; i++)
+                    all.AddRange((i < 0 ? f : all[i]).Controls.Cast<Control>());
+                all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = exported;
+                all.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+            }, () => Priv.Click(ge, "buttonSaveGif"));
+            using (var back = SixLabors.ImageSharp.Image.Load<Rgba32>(exported))
+                Assert.Equal(new[] { 5, 12 }, back.Frames.Cast<ImageFrame<Rgba32>>().Select(fr => fr.Metadata.GetGifMetadata().FrameDelay));
+            ge.Dispose();
+
             string path = Path.Combine(Path.GetTempPath(), "export.gif");
             AnimatedGifEncoder enc = new AnimatedGifEncoder();
             enc.Start(path);

@@ -73,6 +73,16 @@ namespace MidApp.Tests
             main.Show();
             Priv.Click(main, "buttonEditor");
             Editor editor = Priv.Get<Editor>(main, "editor");
+            int sizeBoxes = 0;
+            Assert.Equal(new[] { "Resim yüksekliği 0'dan büyük olmalı!" }, Priv.DismissingAlerts(() => Priv.Answering(f =>
+            {
+                NewSizeBox size = f as NewSizeBox;
+                if (size != null && size.DialogResult == DialogResult.None)
+                {
+                    size.textBoxHeight.Text = "0";
+                    size.DialogResult = sizeBoxes++ == 0 ? DialogResult.OK : DialogResult.Cancel;
+                }
+            }, () => Priv.Click(editor, "newGraphicButton"))));
             newBitmap(editor, "24", "a");
             newBitmap(editor, "24", "b");
             Priv.Answering(f =>

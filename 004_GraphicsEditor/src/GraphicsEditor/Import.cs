@@ -385,6 +385,8 @@ namespace GraphicsEditor
             {
                 this.checkBoxMergeColors.Checked = false;
             }
+            this.generateBitmap(this.originalBitmap, this.fileName);
+            this.setPicBox();
         }
 
         private void trackBar1_Scroll(object sender, EventArgs e)

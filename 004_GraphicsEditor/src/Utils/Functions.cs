@@ -259,8 +259,8 @@ namespace Utils
         }
 
         /// <summary>
-        /// Writes the frames of order into one animation file at path, each with its wait (or defaultDelay)
-        /// kept as the file's frame delay value, which GraphicsEditor.import reads back (property 0x5100).
+        /// Writes the frames of order into one animation file at path, each with its wait in milliseconds (or
+        /// defaultDelay) as the file's frame delay (hundredths), which GraphicsEditor.import reads back (property 0x5100).
         /// libgdiplus can write no multi-frame TIFF: the file is an animated GIF.
         /// </summary>
         public static bool SaveToTiff(Dictionary<string, Bitmap> bitmaps, List<string> order, Dictionary<string, int> waits, string path, int defaultDelay)
@@ -277,7 +277,7 @@ namespace Utils
                     int wait;
                     if (!waits.TryGetValue(name, out wait))
                         wait = defaultDelay;
-                    enc.SetDelay(wait * 10);
+                    enc.SetDelay(wait);
                     enc.AddFrame(bitmaps[name]);
                 }
                 return enc.Finish();

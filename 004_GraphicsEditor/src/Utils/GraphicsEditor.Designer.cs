@@ -89,8 +89,9 @@ namespace GraphicsEditor
                     {
                         newBitmap = new Bitmap(tempBitmap, new Size(width, height));
                     }else{
-                        newBitmap = new Bitmap(tempBitmap, new Size((int)((float)height / (float)tempBitmap.Height * tempBitmap.Width), height));
+                        newBitmap = new Bitmap(tempBitmap, new Size(Math.Min((int)((float)height / (float)tempBitmap.Height * tempBitmap.Width), 255), height));
                     }                    
+                    tempBitmap.Dispose();
                     
                     Functions.ColorEdit(newBitmap, _redLevel, _greenLevel, _blueLevel, inverse, allInRed, _colorMode);
                     switch (_colorMode)
@@ -113,7 +114,7 @@ namespace GraphicsEditor
                         int currentFrameWait = defaultFrameDelay;
                         int currentFrameWaitMs;
                         if (wait != null) {
-                            currentFrameWaitMs = BitConverter.ToInt32(wait, wait.Length > 4 * i ? 4 * i : 0);
+                            currentFrameWaitMs = BitConverter.ToInt32(wait, wait.Length > 4 * i ? 4 * i : 0) * 10;
                         }else{
                             currentFrameWaitMs = 20;
                         }
@@ -124,7 +125,7 @@ namespace GraphicsEditor
                     }
                     if (_outputOrderList != null)
                     {
-                        if (_oldIndex == 0)
+                        if (_oldIndex < 0)
                         {
                             _outputOrderList.Add(_filename + "_F_" + i);
                         }
@@ -348,6 +349,13 @@ namespace GraphicsEditor
 
                     return;
                 }
+                if (height <= 0)
+                {
+                    MessageBox.Show("Resim yüksekliği 0'dan büyük olmalı!");
+                    newGraphicButton_Click_1(sender, e);
+
+                    return;
+                }
                 orderList.Add(name);
                 bitmapsText.Add(name, new Bitmap(width, height));
                 sizebox.Dispose();
@@ -374,11 +382,12 @@ namespace GraphicsEditor
                 for (int k = 0; k < openFileDialog1.FileNames.Length; k++)
                 {
                    if(!import(openFileDialog1.FileNames[k])) {
-                       return;
+                       break;
                    }
                 }
                 prepareThumbnails();  
-                selectBitmap(orderList[oldCount]);
+                if (orderList.Count > oldCount)
+                    selectBitmap(orderList[oldCount]);
             }
         }
 
@@ -398,7 +407,7 @@ namespace GraphicsEditor
             imageProp.rotateFlipType = ((KeyValuePair<string,RotateFlipType>) imageSettings.comboBoxRotation.SelectedItem).Value;
         }
 
-        public bool import(string fileName, bool reload=false, int oldIndex=0)
+        public bool import(string fileName, bool reload=false, int oldIndex=-1)
         {
             Utils.Functions.LogMethod("GraphicsEditor");
             Bitmap tempBitmap = null;
@@ -623,6 +632,7 @@ namespace GraphicsEditor
                 gifEnc.SetQuality(1);                
                 for (int i = 0; i < orderList.Count; i++)
                 {   
+                    gifEnc.SetDelay(bitmapsWait.ContainsKey(orderList[i]) ? bitmapsWait[orderList[i]] : defaultFrameDelay);
                     gifEnc.AddFrame(bitmapsText[orderList[i]]);
                 }
                 bool ok = gifEnc.Finish();
@@ -677,6 +687,7 @@ namespace GraphicsEditor
             g.DrawEllipse(pen, 0, 0, pixelSize - 2, pixelSize - 2);
             SolidBrush solidBrush = new SolidBrush(((PictureBox)sender).BackColor);
             g.FillEllipse(solidBrush, 0, 0, pixelSize - 2, pixelSize - 2);
+            solidBrush.Dispose();
         }
 
         private void bitmapsGroupBox_Paint(object sender, PaintEventArgs e)
@@ -685,6 +696,7 @@ namespace GraphicsEditor
             Pen blackpen = new Pen(Color.Red);
 
             e.Graphics.DrawRectangle(blackpen, bitmapsGroupBox.Controls[selectedBitmap].Location.X - 3,bitmapsGroupBox.Controls[selectedBitmap].Location.Y - 3,bitmapsGroupBox.Controls[selectedBitmap].Width + 6,bitmapsGroupBox.Controls[selectedBitmap].Height  + 6);
+            blackpen.Dispose();
         }
 
         void setScrollBar(int max){
@@ -839,6 +851,8 @@ namespace GraphicsEditor
             Utils.Functions.LogMethod("GraphicsEditor");
             clearGroupboxBitmaps();
 
+            foreach (Bitmap b in bitmapsText.Values)
+                b.Dispose();
             bitmapsText.Clear();
             orderList.Clear();
             hideGrid(0, defGridWidth);
