@@ -29,6 +29,7 @@ namespace DataPreparer
                     if (!Functions.isSpecialChar((byte)s[i]))
                     {
                         s = s.Remove(i, 1);
+                        i--;
                     }
                 }
             }
@@ -168,6 +169,7 @@ namespace DataPreparer
                     if (!Functions.isSpecialChar((byte)text[i]))
                     {
                         text = text.Remove(i, 1);
+                        i--;
                     }
                 }
             }
@@ -221,7 +223,8 @@ namespace DataPreparer
                 }
                 else if (e.code == EffectManager.Instance.getEffectByCommand("<graphics|*|*>").code)
                 {
-                    insertGraphicsData(ref _byteListToSend, ref textDataIndex, _defGridHeight, _panelFormatHeightLimit, _newColorMode, _layeringMode, e.code, _layeringStyle);
+                    if (!insertGraphicsData(ref _byteListToSend, ref textDataIndex, _defGridHeight, _panelFormatHeightLimit, _newColorMode, _layeringMode, e.code, _layeringStyle))
+                        return false;
                 }
                 else if (e.code == EffectManager.Instance.getEffectByCommand("<testbyte|*>").code)
                 {
@@ -338,7 +341,7 @@ namespace DataPreparer
 
         }
 
-        private void insertGraphicsData(ref List<byte> _byteListToSend, ref int index, int defGridHeight, int _panelFormatHeightLimit, newcolorMode _newColorMode, ColorLayering _layeringMode, int code, LayeringStyle _layeringStyle)
+        private bool insertGraphicsData(ref List<byte> _byteListToSend, ref int index, int defGridHeight, int _panelFormatHeightLimit, newcolorMode _newColorMode, ColorLayering _layeringMode, int code, LayeringStyle _layeringStyle)
         {
             Functions.LogMethod("DataPreparer");
             int _blockRowNum = defGridHeight / _panelFormatHeightLimit;
@@ -359,7 +362,7 @@ namespace DataPreparer
             _byteListToSend.RemoveAt(index);
             _byteListToSend.RemoveAt(index);
 
-            Bitmap bitmap;
+            Bitmap bitmap = null;
             Functions.LogMethod("AnimatorApp");
 
             foreach (KeyValuePair<string, int> kvp in EffectManager.Instance.tempDic)
@@ -378,6 +381,7 @@ namespace DataPreparer
                         FrameDimension dimension = new FrameDimension(animatedBitmap.FrameDimensionsList[0]);
                         animatedBitmap.SelectActiveFrame(dimension, frameIndex);
                         bitmap = new Bitmap((Image)animatedBitmap);
+                        animatedBitmap.Dispose();
                     }
                     else
                     {
@@ -388,6 +392,7 @@ namespace DataPreparer
                     if (bitmap.Width > 255)
                     {
                         Functions.showUserAlert("Resim Boyutu 255 sütun dan fazla: " + bitmap.Width + " * " + _blockRowNum);
+                        return false;
                     }
 
                     //PWM Test
@@ -430,15 +435,20 @@ namespace DataPreparer
                                 break;
                         }
                     }
-
-                    bitmap.Dispose();
                 }
                 catch (Exception)
                 {
 
                     Functions.showUserAlert("Gönderilecek resim bulunamadı: " + kvp.Key);
+                    return false;
+                }
+                finally
+                {
+                    if (bitmap != null)
+                        bitmap.Dispose();
                 }
             }
+            return true;
         }
 
         private void bitmapToByteVerticalTriColorDecimal(Bitmap b, ref int indexInByteList, int esik, int _blockRowNum, List<byte> _byteListToSend, int _panelFormatHeightLimit)

@@ -86,6 +86,8 @@ namespace MyExtRichTextBox
                 {
                     objects.Remove(o.Key);
                     Controls.Remove(o.Value);
+                    o.Value.Image.Dispose();
+                    o.Value.Dispose();
                 }
                 else
                 {
