@@ -172,13 +172,18 @@ namespace MidApp.Tests
                 app.gui.loadIPS();
                 TransmissionDialog dialog = null;
                 int rowControls = 0;
-                List<string> alerts = Priv.DismissingAlerts(() =>
+                List<string> alerts = Priv.DismissingAlerts(() => Priv.Answering(f =>
+                {
+                    if (f is TransmissionDialog && dialog == null)
+                    {
+                        dialog = (TransmissionDialog)f;
+                        rowControls = dialog.panel1.Controls.Count;
+                    }
+                }, () =>
                 {
                     Priv.Click(app.gui, "button1");
-                    dialog = Application.OpenForms.OfType<TransmissionDialog>().Last();
-                    rowControls = dialog.panel1.Controls.Count;
-                    Priv.Pump(() => dialog.IsDisposed, 3000);
-                }, 1500);
+                    Priv.Pump(() => dialog != null && dialog.IsDisposed, 3000);
+                }), 1500);
                 Assert.Equal(new[] { "127.0.0.300 alıcısının IP adresi hatalı!" }, alerts);
                 Assert.Single(panel.Messages());
                 Assert.Equal(2, rowControls);
