@@ -131,7 +131,7 @@ namespace ZalneMex
         private int startupByte = 0xFE;
         private byte[] programDATA;
         public List<byte> byteListToSend;
-        private iIPTransmitterListener _iA;
+        private iIPTransmitterListener _app;
         private Button button1;
         private CheckedListBox listBoxIP;
         private Button buttonAdd;
@@ -169,19 +169,19 @@ namespace ZalneMex
             programDATA = prog14;
             startupByte = _startupByte;
         }
-        public void prepare(iIPTransmitterListener iA, LogView _logView1, bool checkDevices)
+        public void prepare(iIPTransmitterListener app, LogView _logView1, bool checkDevices)
         {
-            _iA = iA;
+            _app = app;
             logView1 = _logView1;
             logView1.Visible = false;
-            ((System.Windows.Forms.Form)(object)_iA).Controls.Add(_logView1);
+            ((System.Windows.Forms.Form)_app).Controls.Add(_logView1);
             System.Windows.Forms.Application.DoEvents();
             if (checkDevices)
                 button2_Click_1(null, null);
         }
         private void button1_Click(object sender, EventArgs e)
         {
-            _iA.sendDATAIP();
+            _app.sendDATAIP();
         }
         public void sendWithTMD()
         {
@@ -204,9 +204,9 @@ namespace ZalneMex
             List<MyThread> tList = new List<MyThread>();
             for (i = 0; i < j; i++)
             {
-                string targetAddress = "", portAdress = "";
+                string targetAddress = "", ipAddress = "";
                 string _transmitterName = "";
-                int _PORT = 0;
+                int port = 0;
                 _transmitterName = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0];
                 if (IPBox.Contains(((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Key))
                     continue;
@@ -216,8 +216,8 @@ namespace ZalneMex
                 {
 
                     targetAddress = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0];
-                    portAdress = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0];
-                    _PORT = int.Parse(((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1]);
+                    ipAddress = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0];
+                    port = int.Parse(((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1]);
                 }
                 catch
                 {
@@ -229,21 +229,21 @@ namespace ZalneMex
                     System.Windows.Forms.MessageBox.Show("Alıcı ismi boş!");
                     continue;
                 }
-                if (portAdress == "")
+                if (ipAddress == "")
                 {
                     System.Windows.Forms.MessageBox.Show("IP boş!");
                     continue;
                 }
-                if (!Utils.Functions.IsAddressValid(portAdress))
+                if (!Utils.Functions.IsAddressValid(ipAddress))
                 {
                     System.Windows.Forms.MessageBox.Show(_transmitterName + " alıcısının IP adresi hatalı!");
                     continue;
                 }
-                MyThread threaadMain = new MyThread(portAdress, _PORT, _transmitterName, logView1, _byteListTOSEND, _buffer18, false, programDATA, startupByte);
-                System.Threading.Thread thread = new System.Threading.Thread(threaadMain.run);
+                MyThread myThread = new MyThread(ipAddress, port, _transmitterName, logView1, _byteListTOSEND, _buffer18, false, programDATA, startupByte);
+                System.Threading.Thread thread = new System.Threading.Thread(myThread.run);
                 thread.Name = _transmitterName;
                 threadList.Add(thread);
-                tList.Add(threaadMain);
+                tList.Add(myThread);
                 thread.Start();
                 IPBox.Add(((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Key);
             }
@@ -263,9 +263,9 @@ namespace ZalneMex
             List<MyThread> tList = new List<MyThread>();
             for (i = 0; i < j; i++)
             {
-                string targetAddress = "", portAdress = "";
+                string targetAddress = "", ipAddress = "";
                 string _transmitterName = "";
-                int _PORT = 0;
+                int port = 0;
                 _transmitterName = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0];
                 if (IPBox.Contains(((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Key))
                     continue;
@@ -277,8 +277,8 @@ namespace ZalneMex
                 {
 
                     targetAddress = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0];
-                    portAdress = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0];
-                    _PORT = int.Parse(((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1]);
+                    ipAddress = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0];
+                    port = int.Parse(((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1]);
                 }
                 catch
                 {
@@ -292,25 +292,25 @@ namespace ZalneMex
                     System.Windows.Forms.MessageBox.Show("Alıcı ismi boş!");
                     continue;
                 }
-                if (portAdress == "")
+                if (ipAddress == "")
                 {
                     dlg.count--;
                     System.Windows.Forms.MessageBox.Show("IP boş!");
                     continue;
                 }
-                if (!Utils.Functions.IsAddressValid(portAdress))
+                if (!Utils.Functions.IsAddressValid(ipAddress))
                 {
                     dlg.count--;
                     System.Windows.Forms.MessageBox.Show(_transmitterName + " alıcısının IP adresi hatalı!");
                     continue;
                 }
-                MyThread threaadMain = new MyThread(portAdress, _PORT, _transmitterName, logView1, _byteListTOSEND, _buffer18, false, programDATA, startupByte);
-                dlg.panel1.Controls.Add(threaadMain.getLabel());
-                dlg.panel1.Controls.Add(threaadMain.getProgressBar());
-                System.Threading.Thread thread = new System.Threading.Thread(threaadMain.run);
+                MyThread myThread = new MyThread(ipAddress, port, _transmitterName, logView1, _byteListTOSEND, _buffer18, false, programDATA, startupByte);
+                dlg.panel1.Controls.Add(myThread.getLabel());
+                dlg.panel1.Controls.Add(myThread.getProgressBar());
+                System.Threading.Thread thread = new System.Threading.Thread(myThread.run);
                 thread.Name = _transmitterName;
                 threadList.Add(thread);
-                tList.Add(threaadMain);
+                tList.Add(myThread);
                 thread.Start();
                 IPBox.Add(((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Key);
             }
@@ -337,17 +337,16 @@ namespace ZalneMex
             port = "";
             if (Contains(s,"kay",StringComparison.InvariantCultureIgnoreCase))
             {
-                String message = s;
-                String[] splitted = message.Split('/');
+                String[] splitted = s.Split('/');
 
                 port = splitted[1];
                 return true;
             }
             return false;
         }
-        public bool Contains(string original, string value, StringComparison comparisionType)
+        public bool Contains(string original, string value, StringComparison comparisonType)
         {
-            return original.IndexOf(value, comparisionType) >= 0;
+            return original.IndexOf(value, comparisonType) >= 0;
         }
         private void addPanel(string ip, string port, string panelNo, bool discovery, int index)
         {
@@ -381,19 +380,19 @@ namespace ZalneMex
 
         private void StartListener()
         {
-            Socket ip0 = null;
+            Socket socket = null;
             try
             {
                
-                ip0 = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                IPEndPoint destination0 = new IPEndPoint(IPAddress.Any, 65534);
-                ip0.EnableBroadcast = true;
-                ip0.Bind(destination0);
+                socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                IPEndPoint localEndPoint = new IPEndPoint(IPAddress.Any, 65534);
+                socket.EnableBroadcast = true;
+                socket.Bind(localEndPoint);
                 string deviceString = "X";
-                byte[] sendbuf0 = Encoding.ASCII.GetBytes(deviceString);
-                EndPoint ep0 = new IPEndPoint(IPAddress.Parse(Utils.Functions.getSetting("PanoBulAdresi")), 65535);
+                byte[] sendBuffer = Encoding.ASCII.GetBytes(deviceString);
+                EndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse(Utils.Functions.getSetting("PanoBulAdresi")), 65535);
 
-                ip0.SendTo(sendbuf0, ep0);
+                socket.SendTo(sendBuffer, remoteEndPoint);
 
 
                 Console.WriteLine("Message sent to the broadcast address");
@@ -401,38 +400,37 @@ namespace ZalneMex
 
                 byte[] Buffer = new byte[StateObject.BufferSize];
                 StateObject state = new StateObject();
-                state.workSocket = ip0;
+                state.workSocket = socket;
 
-                IPPacketInformation packetInformation;
               
                 SocketFlags socketFlags = SocketFlags.None;
               
 
-                ip0.ReceiveTimeout = 2000;
+                socket.ReceiveTimeout = 2000;
                 bool timeout = false;
                 while (!timeout)
                 {
                     try
                     {
-                        int received = ip0.ReceiveFrom(Buffer, 0, 40, socketFlags, ref ep0);
+                        int received = socket.ReceiveFrom(Buffer, 0, 40, socketFlags, ref remoteEndPoint);
 
                         String message = ByteToString(Buffer, 0, received);
                         string port = "";
                        
                         if (parseMessage(message,out port))
-                            addPanel(((IPEndPoint)ep0).Address.ToString(), port, "1", true, 0);
+                            addPanel(((IPEndPoint)remoteEndPoint).Address.ToString(), port, "1", true, 0);
                         }
                     catch
                     {
                         timeout = true;
-                        ip0.Close();
+                        socket.Close();
                     }
                 }
             }
             catch (Exception ex)
             {
-                if (ip0 != null)
-                    ip0.Close();
+                if (socket != null)
+                    socket.Close();
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Ağ hatası!");
             }
 
@@ -488,15 +486,15 @@ namespace ZalneMex
         }
         private void saveIPS()
         {
-            Dictionary<string, Utils.Ayar> securam = new Dictionary<string, Utils.Ayar>();
+            Dictionary<string, Utils.Ayar> ips = new Dictionary<string, Utils.Ayar>();
             for (int i = 0; i < listBoxIP.Items.Count; i++)
             {
                 if (((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Key.StartsWith("*"))
                     continue;
                 string text = ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0] + "_" + ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1] + "_" + ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[2] + "_" + (listBoxIP.GetItemCheckState(i) == System.Windows.Forms.CheckState.Checked ? "1" : "0");
-                securam.Add("ip" + ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0] + ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1] + "", new Utils.Ayar(text, "string"));
+                ips.Add("ip" + ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0] + ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1] + "", new Utils.Ayar(text, "string"));
             }
-            Utils.Functions.saveSettings(Utils.Functions.getWorkingDirectory() + "\\ips.dat", false, ref securam);
+            Utils.Functions.saveSettings(Utils.Functions.getWorkingDirectory() + "\\ips.dat", false, ref ips);
         }
 
         public void button2_Click_1(object sender, EventArgs e)

@@ -19,7 +19,7 @@ namespace ZalneMex
         /// <summary>The row the next MyThread takes; reset to 0 before a batch.</summary>
         public static int sira = 0;
 
-        private const int packetSize = 64, timeout = 5000;
+        private const int packetSize = TransmitterLib.Settings.packetSize, timeout = 5000;
         private readonly string ip, name;
         private readonly int port, startupByte;
         private readonly LogView logView;
