@@ -176,7 +176,7 @@ namespace TransmitterLib
                         port.Write(startup, 0, startup.Length);
                     lastValidDataTime = DateTime.Now.Second;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     Functions.showUserAlert("Buffer Write Error", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     reset();
@@ -227,20 +227,20 @@ namespace TransmitterLib
             }
             else
             {
-                start[4] = (byte)((int)(date.Day) / 10);
-                start[5] = (byte)((int)(date.Day) % 10);
-                start[6] = (byte)((int)(date.Month) / 10);
-                start[7] = (byte)((int)(date.Month) % 10);
-                start[8] = (byte)((int)(date.Year) / 1000);
-                start[9] = (byte)(((int)(date.Year) / 100) % 10);
-                start[10] = (byte)(((int)(date.Year) % 100) / 10);
-                start[11] = (byte)((int)(date.Year) % 10);
-                start[12] = (byte)((int)(date.Hour) / 10);
-                start[13] = (byte)((int)(date.Hour) % 10);
-                start[14] = (byte)((int)(date.Minute) / 10);
-                start[15] = (byte)((int)(date.Minute) % 10);
-                start[16] = (byte)((int)(date.Second) / 10);
-                start[17] = (byte)((int)(date.Second) % 10);
+                start[4] = (byte)(date.Day / 10);
+                start[5] = (byte)(date.Day % 10);
+                start[6] = (byte)(date.Month / 10);
+                start[7] = (byte)(date.Month % 10);
+                start[8] = (byte)(date.Year / 1000);
+                start[9] = (byte)((date.Year / 100) % 10);
+                start[10] = (byte)((date.Year % 100) / 10);
+                start[11] = (byte)(date.Year % 10);
+                start[12] = (byte)(date.Hour / 10);
+                start[13] = (byte)(date.Hour % 10);
+                start[14] = (byte)(date.Minute / 10);
+                start[15] = (byte)(date.Minute % 10);
+                start[16] = (byte)(date.Second / 10);
+                start[17] = (byte)(date.Second % 10);
             }
 
             return start;
@@ -303,7 +303,7 @@ namespace TransmitterLib
                     _gui._logger.SetLogText("Start", Color.Blue, LoggerId.pcOut, true);
                     port.Write(start, 0, 1);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     Functions.showUserAlert("Buffer Write Error", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
@@ -325,7 +325,7 @@ namespace TransmitterLib
                     }
                     port.Write(toSend, 0, Settings.packetSize);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     Functions.showUserAlert("Buffer Write Error", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
@@ -341,7 +341,7 @@ namespace TransmitterLib
                     _gui._logger.SetLogText("CheckSum", Color.Blue, LoggerId.pcOut, true);
                     port.Write(cs, 0, 1);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     Functions.showUserAlert("Buffer Write Error", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
@@ -364,7 +364,7 @@ namespace TransmitterLib
                     _gui._logger.SetLogText("Termination", Color.Blue, LoggerId.pcOut, true);
                     port.Write(term, 0, 1);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     Functions.showUserAlert("Buffer Write Error", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
@@ -453,7 +453,7 @@ namespace TransmitterLib
                             break;
                         dataByte = port.ReadByte();
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         Functions.showUserAlert("Buffer Read Error", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         exceptionOccured = true;
@@ -540,7 +540,7 @@ namespace TransmitterLib
                     
                     _port1.ReadTimeout = 300;
                     _port1.WriteTimeout = 300;
-                    openPortFOrDetection(((KeyValuePair<string, string>)o).Value, _port1);
+                    openPortForDetection(((KeyValuePair<string, string>)o).Value, _port1);
                     sendDetectionData(_port1);
                     if (_port1.ReadByte() == 0x54)
                     {
@@ -555,7 +555,7 @@ namespace TransmitterLib
                         {
                             _port1.Write(term, 0, term.Length);
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                         }
                         closePortDetection(_port1);
@@ -564,7 +564,7 @@ namespace TransmitterLib
                     }
                     closePortDetection(_port1);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     if (_port1 != null)
                         closePortDetection(_port1);
@@ -575,7 +575,7 @@ namespace TransmitterLib
             _gui.Cursor = Cursors.Default;
             return null;
         }
-        private void openPortFOrDetection(string s, SerialPort _port1)
+        private void openPortForDetection(string s, SerialPort _port1)
         {
             try
             {
@@ -621,8 +621,7 @@ namespace TransmitterLib
             Thread.Sleep(200);
 	        if ( _port1.IsOpen)
 	        { 
-		        byte [] start = new byte[0];
-                start = getStartupProtocol(programDATA, Functions.getint("BaslangicByte"));
+		        byte [] start = getStartupProtocol(programDATA, Functions.getint("BaslangicByte"));
 		        try
 		        {
 			        _port1.Write(start,0,start.Length);

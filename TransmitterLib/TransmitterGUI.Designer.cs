@@ -88,7 +88,7 @@ namespace TransmitterLib
             this.buttonFindPort.TabIndex = 60;
             this.buttonFindPort.Text = "Port Bul";
             this.buttonFindPort.UseVisualStyleBackColor = true;
-            this.buttonFindPort.Click += new System.EventHandler(this.button1_Click);
+            this.buttonFindPort.Click += new System.EventHandler(this.buttonFindPort_Click);
             // 
             // labelRemainingTime
             // 

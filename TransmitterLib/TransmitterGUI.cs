@@ -11,7 +11,7 @@ namespace TransmitterLib
         public Transmitter _transmitter;
         public simTransmitter _simTransmitter;
         public bool _noProtocol = false;
-        private iComTransmitterListener _iA;
+        private iComTransmitterListener _app;
 
         private Timer Clock1;
       
@@ -75,13 +75,13 @@ namespace TransmitterLib
         }
 
         
-        public void prepare(iComTransmitterListener iA)
+        public void prepare(iComTransmitterListener app)
         {
             Functions.LogMethod("TransmitterGUI");
             _logger = new Logger(this);
-            _transmitter = new Transmitter(iA, this);
-            _simTransmitter = new simTransmitter(iA, this);
-            _iA = iA;
+            _transmitter = new Transmitter(app, this);
+            _simTransmitter = new simTransmitter(app, this);
+            _app = app;
             
             prepareBaudRates();
             detectPorts();
@@ -102,8 +102,8 @@ namespace TransmitterLib
                 return false;
             }
 
-            Boolean flag1 = _transmitter.openPort();
-            if (flag1 == false)
+            Boolean portOpened = _transmitter.openPort();
+            if (portOpened == false)
             {
                 ClosePorts();
                 return false;
@@ -114,7 +114,7 @@ namespace TransmitterLib
                 Clock1.Start();
                 return true;
             }
-            if(flag1 && !_simTransmitter.openPort())
+            if(portOpened && !_simTransmitter.openPort())
             {
                 ClosePorts();
                 return false;

@@ -73,7 +73,7 @@ namespace TransmitterLib
             {
                 if (((KeyValuePair<string, string>)ComSelectionComboBox.Items[i]).Value == s)
                 {
-                    ComSelectionComboBox.SelectedItem = (KeyValuePair<string, string>)ComSelectionComboBox.Items[i];
+                    ComSelectionComboBox.SelectedItem = ComSelectionComboBox.Items[i];
                     break;
                 }
 
@@ -159,15 +159,15 @@ namespace TransmitterLib
              _logger.getLogTextBox(LoggerId.simIn).Clear();
 
                 lastPacketDate = DateTime.Now;
-                _iA.sendDATA();
+                _app.sendDATA();
             
 
         }
 
         private void UpdateBar()
         {
-            if (this.sendProgressBar.Value < this.sendProgressBar.Maximum-64)
-                this.sendProgressBar.Value += 64;
+            if (this.sendProgressBar.Value < this.sendProgressBar.Maximum-Settings.packetSize)
+                this.sendProgressBar.Value += Settings.packetSize;
         }
         private void ZeroBar()
         {
@@ -259,7 +259,7 @@ namespace TransmitterLib
         {
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonFindPort_Click(object sender, EventArgs e)
         {
             ComSelectionComboBox.SelectedItem = _transmitter.detectPort(ComSelectionComboBox.Items);
         }

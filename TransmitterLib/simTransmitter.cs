@@ -22,7 +22,7 @@ namespace TransmitterLib
         public bool sonlandir = false;
 
 
-        bool received254 = false;
+        bool receivedStartByte = false;
         bool receivedPanelNo = false;
         bool received14Date = false;
 
@@ -96,7 +96,7 @@ namespace TransmitterLib
             {
                 Functions.showUserAlert("Seri Port Açılamadı : " + portTestReceive.PortName, "Simülatör Bağlantı Hatası", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 _gui.setSelectedTestCom("");
-                return false; ;
+                return false;
             }
             return true;
         }
@@ -136,7 +136,7 @@ namespace TransmitterLib
 
             receivingResendData = false;
             waitingForProtocol = true;
-            received254 = false;
+            receivedStartByte = false;
             receivedPanelNo = false;
             received14Date = false;
             noOfDateByteProcessed = 0;
@@ -192,20 +192,20 @@ namespace TransmitterLib
 
                         _gui._logger.SetLogText("Protocol", Color.YellowGreen, LoggerId.simIn, true);
 
-                        if (received254 == false || b != Functions.getint("BaslangicByte"))
+                        if (receivedStartByte == false || b != Functions.getint("BaslangicByte"))
                         {
-                            if (received254 == false)
+                            if (receivedStartByte == false)
                             {
                                 if (b == Functions.getint("BaslangicByte"))
                                 {
                                     _gui._logger.SetLogText("Received254", Color.YellowGreen, LoggerId.simIn, true);
-                                    received254 = true;
+                                    receivedStartByte = true;
                                 }
                                 else
                                 {
                                     _gui._logger.SetLogText("Yanlis Data, 254 gerek", Color.YellowGreen, LoggerId.simIn, true);
                                     waitingForProtocol = true;
-                                    received254 = false;
+                                    receivedStartByte = false;
                                     receivedPanelNo = false;
                                     received14Date = false;
                                 }
@@ -221,7 +221,7 @@ namespace TransmitterLib
                                 {
                                     _gui._logger.SetLogText("Yanlis Data, panel no gerek", Color.YellowGreen, LoggerId.simIn, true);
                                     waitingForProtocol = true;
-                                    received254 = false;
+                                    receivedStartByte = false;
                                     receivedPanelNo = false;
                                     received14Date = false;
                                 }
@@ -254,7 +254,7 @@ namespace TransmitterLib
 
                     byte[] temp = checksumResponse;
 
-                    while (!sonlandir && !(portTestReceive.IsOpen == false))
+                    while (!sonlandir && portTestReceive.IsOpen)
                     {
                         int bufferByteNo;
 
