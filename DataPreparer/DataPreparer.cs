@@ -15,7 +15,7 @@ namespace DataPreparer
     public class DataPreparer
     {
         public string news;
-        private Functions.rnko[, ,] debug;
+        private Functions.RgbBits[, ,] debug;
 
         public bool prepareTextDataS(String s, ref List<byte> _byteListToSend)
         {
@@ -99,7 +99,7 @@ namespace DataPreparer
         }
 
 
-        public bool prepareTextData(MyExtRichTextBox.MyExtRichTextBox _textBox,  newcolorMode _newColorMode, ColorLayering _layeringMode, LayeringStyle _layeringStyle, ref List<byte> _byteListToSend, string brigtness, string speed, int _defGridHeight, int _panelFormatHeightLimit, bool startupCommands)
+        public bool prepareTextData(MyExtRichTextBox.MyExtRichTextBox _textBox,  newcolorMode _newColorMode, ColorLayering _layeringMode, LayeringStyle _layeringStyle, ref List<byte> _byteListToSend, string brightness, string speed, int _defGridHeight, int _panelFormatHeightLimit, bool startupCommands)
         {
             Functions.LogMethod("DataPreparer");
 
@@ -118,7 +118,7 @@ namespace DataPreparer
                 if (isObject)
                 {
                     text = text.Remove(i + offset, 1);
-                    string objectName = ((PictureBox)(object)_textBox.GetMyObjectByCharPosition(i)).Name;
+                    string objectName = _textBox.GetMyObjectByCharPosition(i).Name;
                     text = text.Insert(i + offset, objectName);
                     offset += objectName.Length - 1;
                 }
@@ -198,7 +198,7 @@ namespace DataPreparer
 
             if (startupCommands)
             {
-                text = "<brightness|" + brigtness + ">" + text;
+                text = "<brightness|" + brightness + ">" + text;
                 text = "<PwmNo|" + ((int)_layeringMode - 1) + ">" + text;
             }
 
@@ -298,9 +298,7 @@ namespace DataPreparer
         private bool replaceTag(string tag, ref string mainString)
         {
             Functions.LogMethod("DataPreparer");
-            string _subStr = tag;
-
-            string str = _subStr.Trim(new char[] { '<', '>' });
+            string str = tag.Trim(new char[] { '<', '>' });
             string[] commandArray = str.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
             if (commandArray.Length > 0)
@@ -380,7 +378,7 @@ namespace DataPreparer
                         Bitmap animatedBitmap = AnimPaths.loadBitmapFromTemp(name);
                         FrameDimension dimension = new FrameDimension(animatedBitmap.FrameDimensionsList[0]);
                         animatedBitmap.SelectActiveFrame(dimension, frameIndex);
-                        bitmap = new Bitmap((Image)animatedBitmap);
+                        bitmap = new Bitmap(animatedBitmap);
                         animatedBitmap.Dispose();
                     }
                     else
@@ -396,7 +394,7 @@ namespace DataPreparer
                     }
 
                     //PWM Test
-                    debug = new Functions.rnko[8, bitmap.Width, bitmap.Height];
+                    debug = new Functions.RgbBits[8, bitmap.Width, bitmap.Height];
                     for (int layerNo = 1; layerNo < (int)_layeringMode; layerNo++)
                     {
                         _byteListToSend.Insert(index, (byte)code);
@@ -468,20 +466,17 @@ namespace DataPreparer
                         if (b.GetPixel(i, j).R > esik)
                         {
                             int tmp = (8 - (count % 8)) % 8;
-                            byte tmp2 = 0x01;
-                            val1 += (byte)(tmp2 << tmp);
+                            val1 += (byte)(1 << tmp);
                         }
                         if (b.GetPixel(i, j).G > esik)
                         {
                             int tmp = (8 - (count % 8)) % 8;
-                            byte tmp2 = 0x01;
-                            val2 += (byte)(tmp2 << tmp);
+                            val2 += (byte)(1 << tmp);
                         }
                         if (b.GetPixel(i, j).B > esik)
                         {
                             int tmp = (8 - (count % 8)) % 8;
-                            byte tmp2 = 0x01;
-                            val3 += (byte)(tmp2 << tmp);
+                            val3 += (byte)(1 << tmp);
                         }
 
                         if ((count % 8) == 0)
@@ -515,32 +510,29 @@ namespace DataPreparer
                     {
                         count++;
 
-                        debug[layerNo, i, j] = new Functions.rnko();
+                        debug[layerNo, i, j] = new Functions.RgbBits();
 
                         //kirmizi
-                        if (Functions.GetBits3(b.GetPixel(i, j).R, layerNo, 1) == 1)
+                        if (Functions.GetBits(b.GetPixel(i, j).R, layerNo, 1) == 1)
                         {
                             debug[layerNo, i, j].r = true;
                             int tmp = (8 - (count % 8)) % 8;
-                            byte tmp2 = 0x01;
-                            val1 += (byte)(tmp2 << tmp);
+                            val1 += (byte)(1 << tmp);
                         }
                         //yesil
-                        if (Functions.GetBits3(b.GetPixel(i, j).G, layerNo, 1) == 1)
+                        if (Functions.GetBits(b.GetPixel(i, j).G, layerNo, 1) == 1)
                         {
                             debug[layerNo, i, j].g = true;
 
                             int tmp = (8 - (count % 8)) % 8;
-                            byte tmp2 = 0x01;
-                            val2 += (byte)(tmp2 << tmp);
+                            val2 += (byte)(1 << tmp);
                         }
                         //mavi
-                        if (Functions.GetBits3(b.GetPixel(i, j).B, layerNo, 1) == 1)
+                        if (Functions.GetBits(b.GetPixel(i, j).B, layerNo, 1) == 1)
                         {
                             debug[layerNo, i, j].b = true;
                             int tmp = (8 - (count % 8)) % 8;
-                            byte tmp2 = 0x01;
-                            val3 += (byte)(tmp2 << tmp);
+                            val3 += (byte)(1 << tmp);
                         }
 
                         if ((count % 8) == 0)
@@ -572,8 +564,7 @@ namespace DataPreparer
                     if (b.GetPixel(i, j).R > esik)
                     {
                         int tmp = (8 - (count % 8)) % 8;
-                        byte tmp2 = 0x01;
-                        val += (byte)(tmp2 << tmp);
+                        val += (byte)(1 << tmp);
                     }
 
                     if ((count % 8) == 0)

@@ -166,13 +166,13 @@ namespace Utils
         }
 
         /// <summary>count bits of value, from bit first.</summary>
-        public static int GetBits3(int value, int first, int count)
+        public static int GetBits(int value, int first, int count)
         {
             return (value >> first) & ((1 << count) - 1);
         }
 
         /// <summary>Which colours of a pixel a PWM layer lights.</summary>
-        public class rnko
+        public class RgbBits
         {
             public bool r, g, b;
         }
