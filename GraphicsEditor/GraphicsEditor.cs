@@ -50,7 +50,7 @@ namespace GraphicsEditor
             settings.widthLocked = _widthLocked;
             prepareGrid(defGridWidth, settings.defGridHeight);
         }
-        public bool generateCustomAnimationXX(string _filename, Bitmap _originalBitmap, Dictionary<string, Bitmap> outputDic, List<string> _outputOrderList, int _oldIndex,newcolorMode _colorMode, int _redLevel, int _greenLevel, int _blueLevel, bool inverse,bool allInRed, bool _stretch, RotateFlipType _rotation)
+        public bool generateCustomAnimation(string _filename, Bitmap _originalBitmap, Dictionary<string, Bitmap> outputDic, List<string> _outputOrderList, int _oldIndex,newcolorMode _colorMode, int _redLevel, int _greenLevel, int _blueLevel, bool inverse,bool allInRed, bool _stretch, RotateFlipType _rotation)
         {
             Utils.Functions.LogMethod("GraphicsEditor");
             int width;
@@ -116,7 +116,7 @@ namespace GraphicsEditor
                         if (wait != null) {
                             currentFrameWaitMs = BitConverter.ToInt32(wait, wait.Length > 4 * i ? 4 * i : 0) * 10;
                         }else{
-                            currentFrameWaitMs = 20;
+                            currentFrameWaitMs = defaultFrameDelay;
                         }
                         if (currentFrameWaitMs != -1) {
                             currentFrameWait = currentFrameWaitMs;
@@ -166,11 +166,11 @@ namespace GraphicsEditor
             Utils.Functions.la("buttonOk", "Ok", "Tamam");
             Utils.Functions.la("buttonReset", "Reset", "Reset");
         }
-        int tempLang;
+        int currentLang;
         public void setEditorLang(int i)
         {
             Utils.Functions.LogMethod("GraphicsEditor");
-            tempLang = i;
+            currentLang = i;
             foreach (KeyValuePair<string, string[]> k in Utils.Functions.langs)
             {
                 Control[] component =
@@ -243,7 +243,7 @@ namespace GraphicsEditor
                 currentpicbox.Controls.Add(b);
                 b.SelectedIndexChanged += new EventHandler(comboBoxFrameWait_SelectedIndexChanged);
                 bitmapsGroupBox.Controls.Add(currentpicbox);                
-                currentpicbox.MouseDown += new MouseEventHandler(colorButtonClicked);
+                currentpicbox.MouseDown += new MouseEventHandler(thumbnailClicked);
                 counter++;
             }
             updateAnimationFileSize();
@@ -305,13 +305,13 @@ namespace GraphicsEditor
             bitmapsGroupBox.Controls.Clear();
         }
 
-        void colorButtonClicked(object sender, MouseEventArgs e)
+        void thumbnailClicked(object sender, MouseEventArgs e)
         {
             Utils.Functions.LogMethod("GraphicsEditor");
             selectBitmap(((PictureBox)sender).Name);
         }
 
-        private void newGraphicButton_Click_1(object sender, EventArgs e)
+        private void newGraphicButton_Click(object sender, EventArgs e)
         {
             Utils.Functions.LogMethod("GraphicsEditor");
             NewSizeBox sizebox = new NewSizeBox();
@@ -332,27 +332,27 @@ namespace GraphicsEditor
                 }catch {
                     sizebox.textBoxWidth.Text = "";
                     sizebox.textBoxHeight.Text = "";
-                    newGraphicButton_Click_1(sender, e);
+                    newGraphicButton_Click(sender, e);
                     return;
                 }
                 if (bitmapsText.ContainsKey(name))
                 {
                     MessageBox.Show("Bu isimde resim zaten mevcut!");
-                    newGraphicButton_Click_1(sender, e);
+                    newGraphicButton_Click(sender, e);
 
                     return;
                 }
                 if (width >= 256 || width <= 0)
                 {
                     MessageBox.Show("Resim genişliği 1 ile 255 arasında olabilir!");
-                    newGraphicButton_Click_1(sender, e);
+                    newGraphicButton_Click(sender, e);
 
                     return;
                 }
                 if (height <= 0)
                 {
                     MessageBox.Show("Resim yüksekliği 0'dan büyük olmalı!");
-                    newGraphicButton_Click_1(sender, e);
+                    newGraphicButton_Click(sender, e);
 
                     return;
                 }
@@ -394,7 +394,7 @@ namespace GraphicsEditor
         private void setImageSettings(bool reload, Bitmap b, string fileName) {
             Utils.Functions.LogMethod("GraphicsEditor");
             ImportWindow imageSettings = new ImportWindow(this, b,fileName,reload);
-            imageSettings.setImportWindowLang(tempLang);
+            imageSettings.setImportWindowLang(currentLang);
             if (!reload) {        
                 imageSettings.ShowDialog();
             }
@@ -424,7 +424,7 @@ namespace GraphicsEditor
                 return false;
             }
             setImageSettings(reload, tempBitmap, fileName);
-            if (!generateCustomAnimationXX(fileName, tempBitmap, bitmapsText, orderList, oldIndex, settings.newcolormode, imageProp.redAdjustment, imageProp.greenAdjustment, imageProp.blueAdjustment, imageProp.imageInverse, imageProp.imageMerged, imageProp.stretch, imageProp.rotateFlipType))
+            if (!generateCustomAnimation(fileName, tempBitmap, bitmapsText, orderList, oldIndex, settings.newcolormode, imageProp.redAdjustment, imageProp.greenAdjustment, imageProp.blueAdjustment, imageProp.imageInverse, imageProp.imageMerged, imageProp.stretch, imageProp.rotateFlipType))
             {
                 fileName = "";
                 tempBitmap.Dispose();
@@ -495,7 +495,7 @@ namespace GraphicsEditor
             if (!saveSingleImageToTemp(selectedBitmap)) {
                 return;
             }
-            app.insertCommand("<graphics|" + selectedBitmap + "|0>", new Bitmap(bitmapsText[selectedBitmap]),selectedBitmap.ToString());
+            app.insertCommand("<graphics|" + selectedBitmap + "|0>", new Bitmap(bitmapsText[selectedBitmap]),selectedBitmap);
             if (modal) {
                 Close();
             }
@@ -555,7 +555,7 @@ namespace GraphicsEditor
                     pb1.Enabled = false;
                     pb1.Location = new Point(0, j * 8);
                     pb1.BackColor = Color.Black;
-                    pb1.Paint += new PaintEventHandler(button1_Paint);
+                    pb1.Paint += new PaintEventHandler(pixel_Paint);
                     component.Controls.Add(pb1);
                     pb1.Hide();
                 }
@@ -595,7 +595,7 @@ namespace GraphicsEditor
                 }
             }
         }
-        string oldGifSver(string _name) {
+        string oldGifSaver(string _name) {
             string fullPath = AnimPaths.tempFolderPath + _name;
             bool ok = Utils.Functions.SaveToTiff(bitmapsText, orderList, bitmapsWait, fullPath, defaultFrameDelay);
             if (ok)
@@ -614,7 +614,7 @@ namespace GraphicsEditor
             }
             if (toTemp)
             {
-                return oldGifSver(name);
+                return oldGifSaver(name);
             }
             
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();            
@@ -680,7 +680,7 @@ namespace GraphicsEditor
             myGraphics.Clear(Color.Black);
         }
 
-        private void button1_Paint(object sender, PaintEventArgs e)
+        private void pixel_Paint(object sender, PaintEventArgs e)
         {            
             Graphics g = e.Graphics;
             e.Graphics.Clear(groupBox1.BackColor);
@@ -693,10 +693,10 @@ namespace GraphicsEditor
         private void bitmapsGroupBox_Paint(object sender, PaintEventArgs e)
         {
             if (selectedBitmap == "") return;
-            Pen blackpen = new Pen(Color.Red);
+            Pen redPen = new Pen(Color.Red);
 
-            e.Graphics.DrawRectangle(blackpen, bitmapsGroupBox.Controls[selectedBitmap].Location.X - 3,bitmapsGroupBox.Controls[selectedBitmap].Location.Y - 3,bitmapsGroupBox.Controls[selectedBitmap].Width + 6,bitmapsGroupBox.Controls[selectedBitmap].Height  + 6);
-            blackpen.Dispose();
+            e.Graphics.DrawRectangle(redPen, bitmapsGroupBox.Controls[selectedBitmap].Location.X - 3,bitmapsGroupBox.Controls[selectedBitmap].Location.Y - 3,bitmapsGroupBox.Controls[selectedBitmap].Width + 6,bitmapsGroupBox.Controls[selectedBitmap].Height  + 6);
+            redPen.Dispose();
         }
 
         void setScrollBar(int max){
@@ -704,8 +704,7 @@ namespace GraphicsEditor
         }
         int offsetX = 0;
         private void hScrollBar1_Scroll(object sender, ScrollEventArgs e) {
-            int newValue = (e.NewValue);
-            offsetX = newValue;
+            offsetX = e.NewValue;
             if (selectedBitmap == "") return;
             viewBitmap(bitmapsText[selectedBitmap], false);
         }
@@ -946,7 +945,7 @@ namespace GraphicsEditor
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonSaveGif_Click(object sender, EventArgs e)
         {
             exportGif();
         }
@@ -1061,7 +1060,7 @@ namespace GraphicsEditor
 
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void comboBoxAllDelay_SelectedIndexChanged(object sender, EventArgs e)
         {
             for (int i = 0; i < bitmapsGroupBox.Controls.Count; i++)
             {
@@ -1170,7 +1169,7 @@ namespace GraphicsEditor
             this.newGraphicButton.TabIndex = 1;
             this.newGraphicButton.Text = "New Bitmap";
             this.newGraphicButton.UseVisualStyleBackColor = true;
-            this.newGraphicButton.Click += new System.EventHandler(this.newGraphicButton_Click_1);
+            this.newGraphicButton.Click += new System.EventHandler(this.newGraphicButton_Click);
             // 
             // bitmapsGroupBox
             // 
@@ -1315,7 +1314,7 @@ namespace GraphicsEditor
             this.buttonSaveGif.TabIndex = 20;
             this.buttonSaveGif.Text = "Save Gif";
             this.buttonSaveGif.UseVisualStyleBackColor = true;
-            this.buttonSaveGif.Click += new System.EventHandler(this.button1_Click);
+            this.buttonSaveGif.Click += new System.EventHandler(this.buttonSaveGif_Click);
             // 
             // comboBoxAnimationLoop
             // 
@@ -1443,7 +1442,7 @@ namespace GraphicsEditor
             this.comboBoxAllDelay.Name = "comboBoxAllDelay";
             this.comboBoxAllDelay.Size = new System.Drawing.Size(123, 24);
             this.comboBoxAllDelay.TabIndex = 31;
-            this.comboBoxAllDelay.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.comboBoxAllDelay.SelectedIndexChanged += new System.EventHandler(this.comboBoxAllDelay_SelectedIndexChanged);
             // 
             // panel2
             // 

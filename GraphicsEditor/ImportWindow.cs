@@ -28,16 +28,16 @@ namespace GraphicsEditor
         public CheckBox checkBoxStretch;
         public ComboBox comboBoxRotation;
         public TrackBar trackBar1;
-        private GraphicsEditor ge;
+        private GraphicsEditor editor;
         private Bitmap originalBitmap;
         private string fileName;
 
-        public ImportWindow(GraphicsEditor _ge, Bitmap _originalBitmap, string _fileName, bool _reload)
+        public ImportWindow(GraphicsEditor _editor, Bitmap _originalBitmap, string _fileName, bool _reload)
         {
             Functions.LogMethod("ImportWindow");
             this.originalBitmap = _originalBitmap;
             this.fileName = _fileName;
-            this.ge = _ge;
+            this.editor = _editor;
             this.InitializeComponent();
             this.prepareRotationCombobox();
             FrameDimension dimension = new FrameDimension(this.originalBitmap.FrameDimensionsList[0]);
@@ -62,7 +62,7 @@ namespace GraphicsEditor
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonOk_Click(object sender, EventArgs e)
         {
             Functions.LogMethod("ImportWindow");
             base.Close();
@@ -140,71 +140,71 @@ namespace GraphicsEditor
             ((ISupportInitialize)this.pictureBox1).BeginInit();
             this.trackBar1.BeginInit();
             base.SuspendLayout();
-            this.trackBarBlue.Location = new Point(0x28, 0x59);
-            this.trackBarBlue.Maximum = 0xff;
+            this.trackBarBlue.Location = new Point(40, 89);
+            this.trackBarBlue.Maximum = 255;
             this.trackBarBlue.Minimum = -255;
             this.trackBarBlue.Name = "trackBarBlue";
-            this.trackBarBlue.Size = new Size(0x68, 0x2d);
+            this.trackBarBlue.Size = new Size(104, 45);
             this.trackBarBlue.TabIndex = 1;
             this.trackBarBlue.Scroll += new EventHandler(this.trackBar_Scroll);
             this.trackBarRed.Location = new Point(40, 10);
-            this.trackBarRed.Maximum = 0xff;
+            this.trackBarRed.Maximum = 255;
             this.trackBarRed.Minimum = -255;
             this.trackBarRed.Name = "trackBarRed";
-            this.trackBarRed.Size = new Size(0x68, 0x2d);
+            this.trackBarRed.Size = new Size(104, 45);
             this.trackBarRed.TabIndex = 2;
             this.trackBarRed.Scroll += new EventHandler(this.trackBar_Scroll);
-            this.trackBarGreen.Location = new Point(0x28, 0x30);
-            this.trackBarGreen.Maximum = 0xff;
+            this.trackBarGreen.Location = new Point(40, 48);
+            this.trackBarGreen.Maximum = 255;
             this.trackBarGreen.Minimum = -255;
             this.trackBarGreen.Name = "trackBarGreen";
-            this.trackBarGreen.Size = new Size(0x68, 0x2d);
+            this.trackBarGreen.Size = new Size(104, 45);
             this.trackBarGreen.TabIndex = 3;
             this.trackBarGreen.Scroll += new EventHandler(this.trackBar_Scroll);
             this.trackBar4.Location = new Point(4, 140);
             this.trackBar4.Name = "trackBar4";
-            this.trackBar4.Size = new Size(0xc2, 0x2d);
+            this.trackBar4.Size = new Size(194, 45);
             this.trackBar4.TabIndex = 4;
             this.trackBar4.Scroll += new EventHandler(this.trackBar4_Scroll);
-            this.buttonOk.Location = new Point(0xcf, 0xe1);
+            this.buttonOk.Location = new Point(207, 225);
             this.buttonOk.Name = "buttonOk";
-            this.buttonOk.Size = new Size(0x63, 0x17);
+            this.buttonOk.Size = new Size(99, 23);
             this.buttonOk.TabIndex = 5;
             this.buttonOk.Text = "Ok";
             this.buttonOk.UseVisualStyleBackColor = true;
-            this.buttonOk.Click += new EventHandler(this.button1_Click);
+            this.buttonOk.Click += new EventHandler(this.buttonOk_Click);
             this.colorLabelRed.AutoSize = true;
             this.colorLabelRed.Location = new Point(7, 20);
             this.colorLabelRed.Name = "colorLabelRed";
-            this.colorLabelRed.Size = new Size(0x1b, 13);
+            this.colorLabelRed.Size = new Size(27, 13);
             this.colorLabelRed.TabIndex = 6;
             this.colorLabelRed.Text = "Red";
             this.colorLabelBlue.AutoSize = true;
-            this.colorLabelBlue.Location = new Point(7, 0x5f);
+            this.colorLabelBlue.Location = new Point(7, 95);
             this.colorLabelBlue.Name = "colorLabelBlue";
-            this.colorLabelBlue.Size = new Size(0x1c, 13);
+            this.colorLabelBlue.Size = new Size(28, 13);
             this.colorLabelBlue.TabIndex = 7;
             this.colorLabelBlue.Text = "Blue";
-            this.colorLabelBlue.Click += new EventHandler(this.label2_Click);
+            this.colorLabelBlue.Click += new EventHandler(this.colorLabelBlue_Click);
             this.colorLabelGreen.AutoSize = true;
-            this.colorLabelGreen.Location = new Point(7, 0x39);
+            this.colorLabelGreen.Location = new Point(7, 57);
             this.colorLabelGreen.Name = "colorLabelGreen";
-            this.colorLabelGreen.Size = new Size(0x24, 13);
+            this.colorLabelGreen.Size = new Size(36, 13);
             this.colorLabelGreen.TabIndex = 8;
             this.colorLabelGreen.Text = "Green";
-            this.colorLabelGreen.Click += new EventHandler(this.label3_Click);
+            this.colorLabelGreen.Click += new EventHandler(this.colorLabelGreen_Click);
             this.checkBoxInverse.AutoSize = true;
-            this.checkBoxInverse.Location = new Point(0x19, 0x7d);
+            this.checkBoxInverse.Location = new Point(25, 125);
             this.checkBoxInverse.Name = "checkBoxInverse";
-            this.checkBoxInverse.Size = new Size(0x3d, 0x11);
+            this.checkBoxInverse.Size = new Size(61, 17);
             this.checkBoxInverse.TabIndex = 9;
             this.checkBoxInverse.Text = "Inverse";
             this.checkBoxInverse.UseVisualStyleBackColor = true;
             this.checkBoxInverse.CheckedChanged += new EventHandler(this.checkBoxInverse_CheckedChanged);
             this.checkBoxMergeColors.AutoSize = true;
-            this.checkBoxMergeColors.Location = new Point(0x19, 0x94);
+            this.checkBoxMergeColors.Location = new Point(25, 148);
             this.checkBoxMergeColors.Name = "checkBoxMergeColors";
-            this.checkBoxMergeColors.Size = new Size(0x55, 0x11);
+            this.checkBoxMergeColors.Size = new Size(85, 17);
             this.checkBoxMergeColors.TabIndex = 10;
             this.checkBoxMergeColors.Text = "MergeColors";
             this.checkBoxMergeColors.UseVisualStyleBackColor = true;
@@ -219,42 +219,42 @@ namespace GraphicsEditor
             this.groupBox1.Controls.Add(this.colorLabelBlue);
             this.groupBox1.Controls.Add(this.trackBarRed);
             this.groupBox1.Controls.Add(this.colorLabelRed);
-            this.groupBox1.Location = new Point(0xcf, 0);
+            this.groupBox1.Location = new Point(207, 0);
             this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new Size(0x94, 0xdb);
+            this.groupBox1.Size = new Size(148, 219);
             this.groupBox1.TabIndex = 11;
             this.groupBox1.TabStop = false;
             this.comboBoxRotation.FormattingEnabled = true;
-            this.comboBoxRotation.Location = new Point(15, 0xbf);
+            this.comboBoxRotation.Location = new Point(15, 191);
             this.comboBoxRotation.Name = "comboBoxRotation";
-            this.comboBoxRotation.Size = new Size(0x79, 0x15);
+            this.comboBoxRotation.Size = new Size(121, 21);
             this.comboBoxRotation.TabIndex = 12;
             this.comboBoxRotation.SelectedIndexChanged += new EventHandler(this.comboBoxRotation_SelectedIndexChanged);
             this.checkBoxStretch.AutoSize = true;
-            this.checkBoxStretch.Location = new Point(0x19, 0xa8);
+            this.checkBoxStretch.Location = new Point(25, 168);
             this.checkBoxStretch.Name = "checkBoxStretch";
-            this.checkBoxStretch.Size = new Size(60, 0x11);
+            this.checkBoxStretch.Size = new Size(60, 17);
             this.checkBoxStretch.TabIndex = 11;
             this.checkBoxStretch.Text = "Stretch";
             this.checkBoxStretch.UseVisualStyleBackColor = true;
             this.checkBoxStretch.CheckedChanged += new EventHandler(this.checkBoxStretch_CheckedChanged);
-            this.buttonReset.Location = new Point(0x2f, 0xe1);
+            this.buttonReset.Location = new Point(47, 225);
             this.buttonReset.Name = "buttonReset";
-            this.buttonReset.Size = new Size(0x63, 0x17);
+            this.buttonReset.Size = new Size(99, 23);
             this.buttonReset.TabIndex = 12;
             this.buttonReset.Text = "Reset";
             this.buttonReset.UseVisualStyleBackColor = true;
             this.buttonReset.Click += new EventHandler(this.buttonReset_Click);
             this.pictureBox1.Location = new Point(4, 6);
             this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new Size(0xc2, 0x80);
+            this.pictureBox1.Size = new Size(194, 128);
             this.pictureBox1.TabIndex = 0;
             this.pictureBox1.TabStop = false;
-            this.trackBar1.Location = new Point(0x5e, 0xae);
-            this.trackBar1.Maximum = 0xff;
+            this.trackBar1.Location = new Point(94, 174);
+            this.trackBar1.Maximum = 255;
             this.trackBar1.Minimum = -255;
             this.trackBar1.Name = "trackBar1";
-            this.trackBar1.Size = new Size(0x68, 0x2d);
+            this.trackBar1.Size = new Size(104, 45);
             this.trackBar1.TabIndex = 13;
             this.trackBar1.Scroll += new EventHandler(this.trackBar1_Scroll);
             base.AutoScaleDimensions = new SizeF(6f, 13f);
@@ -305,19 +305,18 @@ namespace GraphicsEditor
         {
             Functions.LogMethod("ImportWindow");
             this.tempBitmaps.Clear();
-            this.ge.generateCustomAnimationXX(_fileName, _originalBitmap, this.tempBitmaps, null, -1, GraphicsEditor.settings.newcolormode, this.trackBarRed.Value, this.trackBarGreen.Value, this.trackBarBlue.Value, this.checkBoxInverse.Checked, this.checkBoxMergeColors.Checked, this.checkBoxStretch.Checked, ((KeyValuePair<string, RotateFlipType>) this.comboBoxRotation.SelectedItem).Value);
+            this.editor.generateCustomAnimation(_fileName, _originalBitmap, this.tempBitmaps, null, -1, GraphicsEditor.settings.newcolormode, this.trackBarRed.Value, this.trackBarGreen.Value, this.trackBarBlue.Value, this.checkBoxInverse.Checked, this.checkBoxMergeColors.Checked, this.checkBoxStretch.Checked, ((KeyValuePair<string, RotateFlipType>) this.comboBoxRotation.SelectedItem).Value);
         }
 
         public void setEditorLang(int i)
         {
             Functions.LogMethod("ImportWindow");
-            Dictionary<string, string[]> dictionary = Functions.langs;
-            foreach (KeyValuePair<string, string[]> pair in dictionary)
+            foreach (KeyValuePair<string, string[]> pair in Functions.langs)
             {
                 Control[] controlArray = base.Controls.Find(pair.Key, true);
                 if (controlArray.Length > 0)
                 {
-                    controlArray[0].Text = dictionary[pair.Key][i];
+                    controlArray[0].Text = Functions.langs[pair.Key][i];
                 }
             }
         }
@@ -362,11 +361,11 @@ namespace GraphicsEditor
             this.setPicBox();
         }
 
-        private void label3_Click(object sender, EventArgs e)
+        private void colorLabelGreen_Click(object sender, EventArgs e)
         {
         }
 
-        private void label2_Click(object sender, EventArgs e)
+        private void colorLabelBlue_Click(object sender, EventArgs e)
         {
         }
 
