@@ -353,14 +353,14 @@ namespace ZalneMex
             string discoveryS = "";
             if (discovery)
                 discoveryS = "*";
-            List<string> box1 = new List<string>();
-            box1.Add(ip);
-            box1.Add(port);
-            box1.Add(panelNo);
-            KeyValuePair<string, List<string>> box = new KeyValuePair<string, List<string>>(discoveryS + ip + ":" + port, box1);
+            List<string> values = new List<string>();
+            values.Add(ip);
+            values.Add(port);
+            values.Add(panelNo);
+            KeyValuePair<string, List<string>> entry = new KeyValuePair<string, List<string>>(discoveryS + ip + ":" + port, values);
             if (!listboxContains(ip + ":" + port) && !listboxContains("*" + ip + ":" + port))
             {
-                listBoxIP.Items.Insert(index, box);
+                listBoxIP.Items.Insert(index, entry);
 
                 if (listBoxIP.Items.Count > index - 1)
                     listBoxIP.SelectedIndex = index - 1;
@@ -465,10 +465,10 @@ namespace ZalneMex
         }
         public void loadIPS()
         {
-            Dictionary<string, Utils.Ayar> a = new Dictionary<string, Utils.Ayar>();
+            Dictionary<string, Utils.Ayar> ips = new Dictionary<string, Utils.Ayar>();
             string _dir = Utils.Functions.getWorkingDirectory();
-            Utils.Functions.loadSettings(_dir + "\\ips.dat", false, ref a);
-            foreach (KeyValuePair<string, Utils.Ayar> kv in a)
+            Utils.Functions.loadSettings(_dir + "\\ips.dat", false, ref ips);
+            foreach (KeyValuePair<string, Utils.Ayar> kv in ips)
             {
                 string[] s = kv.Value.value.Split('_');
                 List<string> dataSource = new List<string>();
