@@ -214,34 +214,34 @@ namespace GraphicsEditor
                 currentpicbox.TabIndex = 0;
                 currentpicbox.BackColor = Color.DarkGray;
                 currentpicbox.TabStop = false;
-                Label c = new Label();
-                c.AutoSize = false;
-                c.Font = new Font("Arial", 6);
-                c.BackColor = Color.White;
-                c.ForeColor = Color.Blue;
+                Label caption = new Label();
+                caption.AutoSize = false;
+                caption.Font = new Font("Arial", 6);
+                caption.BackColor = Color.White;
+                caption.ForeColor = Color.Blue;
                 string tooltiptag = tag;
                 if (tooltiptag.Length > 15) {
                     tooltiptag = "..." + tooltiptag.Substring(tooltiptag.Length - 15, 15);
                 }
-                c.Text = tooltiptag +" : "+currentbitmap.Width+" x "+currentbitmap.Height;
-                currentpicbox.Controls.Add(c);
-                c.Size = new Size(100, 11);
-                c.Location = new Point(0, 0);
+                caption.Text = tooltiptag +" : "+currentbitmap.Width+" x "+currentbitmap.Height;
+                currentpicbox.Controls.Add(caption);
+                caption.Size = new Size(100, 11);
+                caption.Location = new Point(0, 0);
 
-                ComboBox b = new ComboBox();
-                prepareDelayCombobox(ref b);
+                ComboBox delayComboBox = new ComboBox();
+                prepareDelayCombobox(ref delayComboBox);
                 if (bitmapsWait.ContainsKey(tag))
                 {
-                    b.Text = bitmapsWait[tag].ToString();
+                    delayComboBox.Text = bitmapsWait[tag].ToString();
                 }
                 else
                 {
-                    b.Text = defaultFrameDelay.ToString();
+                    delayComboBox.Text = defaultFrameDelay.ToString();
                 }
-                b.Size = new Size(55, 8);
-                b.Location = new Point(bitmapPanelSize.Width - b.Width, bitmapPanelSize.Height - b.Height);
-                currentpicbox.Controls.Add(b);
-                b.SelectedIndexChanged += new EventHandler(comboBoxFrameWait_SelectedIndexChanged);
+                delayComboBox.Size = new Size(55, 8);
+                delayComboBox.Location = new Point(bitmapPanelSize.Width - delayComboBox.Width, bitmapPanelSize.Height - delayComboBox.Height);
+                currentpicbox.Controls.Add(delayComboBox);
+                delayComboBox.SelectedIndexChanged += new EventHandler(comboBoxFrameWait_SelectedIndexChanged);
                 bitmapsGroupBox.Controls.Add(currentpicbox);                
                 currentpicbox.MouseDown += new MouseEventHandler(thumbnailClicked);
                 counter++;
